@@ -1,0 +1,9 @@
+namespace SinsuiTool.BuisinessLogic.Entities
+{
+    /// <summary>
+    /// エンティティ基底クラス
+    /// </summary>
+    public class BaseEntity
+    {
+    }
+}

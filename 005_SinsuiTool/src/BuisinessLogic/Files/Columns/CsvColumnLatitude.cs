@@ -1,0 +1,62 @@
+using SinsuiTool.BuisinessLogic.Result;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SinsuiTool.BuisinessLogic.Files.Columns
+{
+    /// <summary>
+    /// CSVファイルの列（緯度）情報クラス
+    /// </summary>
+    class CsvColumnLatitude : CsvColumnReal
+    {
+        // =========================================================================
+        // 仕様
+        // 360-1204　_I_最下流・中下流洪水特性データの指標点位置・確率洪水の流量データQ2.csv
+        // _I_最下流・中下流洪水特性データの指標点位置・確率洪水の流量データQ2MDMY.csv
+        // 同一データのため合わせて修正してください。
+        // =========================================================================
+
+        /// <summary>
+        /// 緯度最小値
+        /// </summary>
+        private const double MinLat = 10;
+
+        /// <summary>
+        /// 緯度最大値
+        /// </summary>
+        private const double MaxLat = 60;
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="no">列番号</param>
+        public CsvColumnLatitude(int no)
+            : base(no, MinLat, MaxLat)
+        {
+        }
+
+        /// <summary>
+        /// 形式チェックを行う。
+        /// </summary>
+        /// <param name="col">列</param>
+        /// <returns>形式エラー情報リスト</returns>
+        public override List<FormatCheckResult> CheckFormat(string col)
+        {
+            // Any failure, regex or range, is replaced below with one combined message giving the
+            // format and the 10.0 to 60.0 range.
+            var results = base.CheckFormat(col);
+
+            if (!IsOk(results))
+            {
+                return results.Select(
+                    r => new FormatCheckResult(
+                        r.Result,
+                        $"緯度は\"0.0\"形式で{MinLat:0.0}～{MaxLat:0.0}の範囲を入力してください。",
+                        r.LineNo, r.LineValue, r.ColNo)
+                    ).ToList();
+            }
+
+            return results;
+        }
+    }
+}

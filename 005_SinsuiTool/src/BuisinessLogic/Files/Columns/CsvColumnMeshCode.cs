@@ -1,0 +1,25 @@
+using SinsuiTool.BuisinessLogic.Result;
+
+namespace SinsuiTool.BuisinessLogic.Files.Columns
+{
+    /// <summary>
+    /// CSVファイルの列（メッシュコード列）情報クラス
+    /// </summary>
+    class CsvColumnMeshCode : CsvColumnInt
+    {
+        // =========================================================================
+        // 仕様
+        // 150-1300	_I_流出解析モデルパラメータ一覧_I-1.csv
+        // 同一データのため合わせて修正してください。
+        // =========================================================================
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="no">列番号</param>
+        public CsvColumnMeshCode(int no)
+            : base(no, 1, 15, 1, null)
+        {
+        }
+    }
+}

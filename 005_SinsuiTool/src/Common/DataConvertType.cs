@@ -1,0 +1,10 @@
+namespace SinsuiTool.Common
+{
+	public enum DataConvertType
+	{
+		/// <summary>
+		/// None means that no conversion kind has been chosen.
+		/// </summary>
+		None, Mesh, Contour
+	}
+}

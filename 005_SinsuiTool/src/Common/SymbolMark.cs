@@ -1,0 +1,10 @@
+namespace SinsuiTool.Common
+{
+	public enum SymbolMark
+	{
+		/// <summary>
+		/// None means that no symbol is drawn.
+		/// </summary>
+		None, Circle, Square, Triangle, Cross
+	}
+}
