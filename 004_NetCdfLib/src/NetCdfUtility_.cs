@@ -72,9 +72,9 @@ namespace NetCdfLib
 						File.Delete( classicPath );
 					}
 				}
-				XNamespace ncml = "http://www.unidata.ucar.edu/namespaces/netcdf/ncml-2.2";
-
 				var xd = XDocument.Load( ncmlPath );
+				// ncdump writes the NcML namespace as http or https depending on its version.
+				XNamespace ncml = xd.Root.Name.Namespace;
 				// Dimensions are read before variables because GetVariable resolves shape names
 				// against this list.
 				foreach( var x in xd.Root.Elements( ncml + "dimension" ) )

@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Builds every part and runs all tests under Mono; ends with "N passed, N failed".
+set -o pipefail
+cd "$(dirname "$0")/.."
+export ComSpec="$PWD/stubs/cmd" MONO_IOMAP=all
+dotnet build tests/Tests.csproj -c Release -nologo -v q || exit 1
+xml=$(mktemp)
+mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+  tests/bin/Release/net48/Tests.dll -noshadow -xml "$xml" "$@"
+rc=$?
+python3 - "$xml" <<'PY'
+import sys, xml.etree.ElementTree as ET
+a = ET.parse(sys.argv[1]).getroot().find("assembly")
+t, f, e = int(a.get("total")), int(a.get("failed")), int(a.get("errors"))
+print(f"{t - f - int(a.get('skipped'))} passed, {f + e} failed")
+PY
+exit $rc
