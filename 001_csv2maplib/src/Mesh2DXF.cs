@@ -55,12 +55,12 @@ namespace csv2map_lib
         /// <returns>0:正常終了、0以外：異常終了</returns>
         public int ConvertDXF(string breakPointPath, string dirName, string dirDescription, string speedcolorfilename, string depthcontourcolorfilename)
         {
-            // A trailing backslash is added because later paths are built by plain string
-            // concatenation, such as dirName + "_CSV\\". An empty path would throw here, since
+            // A trailing separator is added because later paths are built from
+            // it, such as dirName + "_CSV". An empty path would throw here, since
             // Substring(-1) is out of range.
-            if (breakPointPath.Substring(breakPointPath.Length - 1) != @"\")
+            if (breakPointPath.Substring(breakPointPath.Length - 1) != Path.DirectorySeparatorChar.ToString())
             {
-                breakPointPath += @"\";
+                breakPointPath += Path.DirectorySeparatorChar;
             }
             // カラーファイル読み込み
             ColorReader cr1 = new ColorReader();
@@ -87,13 +87,13 @@ namespace csv2map_lib
                         continue;
                     }
                     // breakpointの最大浸水
-                    string csvpath = string.Format("{0}{1}_CSV\\{2}.csv", breakPointPath, dirName, maxall[i]);
+                    string csvpath = Path.Combine(breakPointPath, dirName + "_CSV", maxall[i] + ".CSV");
                     MeshReader.BreakPointTimeData breakPointdata = new MeshReader.BreakPointTimeData();
                     // This read only tests that the CSV can be parsed. writeDXF reads the same
                     // file again from the path it builds, so the file is parsed twice.
                     if (null != mr.ReadBreakPointTimeData(csvpath, breakPointdata))
                     {
-                        breakPointdata.CSVFileName = string.Format("{0}.csv", maxall[i]);
+                        breakPointdata.CSVFileName = string.Format("{0}.CSV", maxall[i]);
                         breakPointdata.DataName = "";
                         breakPointdata.LayerName = "";
                         // A time of -1 marks maximum-value data, and the name and layer are left
@@ -127,11 +127,11 @@ namespace csv2map_lib
         /// <returns>0:正常終了、0以外：異常終了</returns>
         public int ConvertDXF(string meshdir, string speedcolorfilename, string depthcontourcolorfilename)
         {
-            // The same trailing-backslash rule applies here, because folder names are appended
+            // The same trailing-separator rule applies here, because folder names are appended
             // directly to meshdir.
-            if (meshdir.Substring(meshdir.Length - 1) != @"\")
+            if (meshdir.Substring(meshdir.Length - 1) != Path.DirectorySeparatorChar.ToString())
             {
-                meshdir += @"\";
+                meshdir += Path.DirectorySeparatorChar;
             }
             MeshReader mr = new MeshReader();
             MeshReader.MetaData md = new MeshReader.MetaData();
@@ -147,7 +147,7 @@ namespace csv2map_lib
                 }
             }
             // 最大浸水深ファイル出力
-            if (-1 == ConvertDXF(string.Format("{0}MAXALL\\", meshdir), "MAXALL", "", speedcolorfilename, depthcontourcolorfilename))
+            if (-1 == ConvertDXF(Path.Combine(meshdir, "MAXALL"), "MAXALL", "", speedcolorfilename, depthcontourcolorfilename))
             {
                 return -1;
             }
@@ -167,7 +167,7 @@ namespace csv2map_lib
         {
             // ブレークポイント時系列ファイルの1ステップを読み込む
             MeshReader.BreakPointMeshData bpmd = mr.ReadBreakPointTimeData(
-                                                    breakPointPath + dirName + @"_CSV\" + bptd.CSVFileName,  // csvファイル名
+                                                    Path.Combine(breakPointPath, dirName + "_CSV", bptd.CSVFileName),  // csvファイル名
                                                     bptd                                                    // 時系列情報
                                                 );
             // If the CSV cannot be read, nothing is written for this step: no DXF file and no
@@ -178,11 +178,11 @@ namespace csv2map_lib
             }
 
             // 出力ファイル名を決める
-            string wFileName = breakPointPath + dirName + "_DXF\\";
+            string wFileName = Path.Combine(breakPointPath, dirName + "_DXF");
             Directory.CreateDirectory(wFileName);
             // This replaces the last three characters with "dxf", so it assumes a three-letter
             // extension. For example, "t0010.csv" becomes "t0010.dxf".
-            wFileName += bptd.CSVFileName.Substring(0, bptd.CSVFileName.Length - 3) + "dxf";
+            wFileName = Path.Combine(wFileName, bptd.CSVFileName.Substring(0, bptd.CSVFileName.Length - 3) + "dxf");
             StreamWriter sw = new StreamWriter(wFileName,
                 false,
                 System.Text.Encoding.GetEncoding("Shift_JIS"));

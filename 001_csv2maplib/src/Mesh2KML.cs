@@ -33,9 +33,9 @@ namespace csv2map_lib
         public int ConvertKML(string meshdir, string speedcolorfilename, string depthcontourcolorfilename, int imagesize)
         {
             // 末尾が'\'でない場合は付加する
-            if (meshdir.Substring(meshdir.Length - 1) != @"\")
+            if (meshdir.Substring(meshdir.Length - 1) != Path.DirectorySeparatorChar.ToString())
             {
-                meshdir += @"\";
+                meshdir += Path.DirectorySeparatorChar;
             }
 
             MeshReader mr = new MeshReader();
@@ -61,9 +61,9 @@ namespace csv2map_lib
             {
                 // 末尾が'\'でない場合は付加する
                 string bpmdir = meshdir + fd.DirName;
-                if (bpmdir.Substring(bpmdir.Length - 1) != @"\")
+                if (bpmdir.Substring(bpmdir.Length - 1) != Path.DirectorySeparatorChar.ToString())
                 {
-                    bpmdir += @"\";
+                    bpmdir += Path.DirectorySeparatorChar;
                 }
                 // The first failing folder stops the whole run, so later folders and MAXALL are
                 // not produced.
@@ -114,9 +114,9 @@ namespace csv2map_lib
             double north = 0, south = 0, east = 0, west = 0;
             int width = 0, height = 0;
 
-            // The path ends with a backslash, and GetFileName returns the text after the last
-            // separator. Because of that, this is "" when called from ConvertKML.
-            string breakpointFolderName = Path.GetFileName(breakpointFolderPath);
+            // A trailing separator, as ConvertKML passes, is dropped so that the name is the
+            // folder's own.
+            string breakpointFolderName = Path.GetFileName(breakpointFolderPath.TrimEnd(Path.DirectorySeparatorChar));
 
             // The image extents are computed over every time step, so all the PNGs of one folder
             // share the same bounds and size, and the layers line up when animated.
@@ -214,7 +214,7 @@ namespace csv2map_lib
                 {
                     // "breakpointFolderのパス / MAXALL_CSV /***.csv"
                     // MAXALL系のファイル名はjsonファイルの出力名を使用
-                    string csvFilePath = Path.Combine(maxAllFolderPath, "MAXALL_CSV", maxAll + ".csv");
+                    string csvFilePath = Path.Combine(maxAllFolderPath, "MAXALL_CSV", maxAll + ".CSV");
                     MeshReader.BreakPointTimeData bptd = new MeshReader.BreakPointTimeData();
                     MeshReader.BreakPointMeshData bpmd = mr.ReadBreakPointTimeData(csvFilePath, bptd);
                     if (bpmd != null)

@@ -30,10 +30,10 @@ namespace csv2map_lib {
     /// <param name="depthcontourcolorfilename">浸水ランク設定色ファイル名</param>
     /// <returns></returns>
     public int ConvertShape(string breakPointPath, string dirName, string dirDescription, string speedcolorfilename, string depthcontourcolorfilename) {
-      // Appends a trailing backslash so the "_CSV" and "_SHAPE" subfolder paths below join
+      // Appends a trailing separator so the "_CSV" and "_SHAPE" subfolder paths below join
       // correctly. An empty path fails here, since Substring gets a negative start.
-      if (breakPointPath.Substring(breakPointPath.Length - 1) != "\\")
-        breakPointPath += "\\";
+      if (breakPointPath.Substring(breakPointPath.Length - 1) != Path.DirectorySeparatorChar.ToString())
+        breakPointPath += Path.DirectorySeparatorChar;
 
       ColorReader scolor = new ColorReader();
       scolor.readColor(speedcolorfilename);
@@ -49,13 +49,13 @@ namespace csv2map_lib {
       foreach (MeshReader.BreakPointTimeData timedata in breakpoint.TimeSeries) {
         // Each time step's CSV is read from the "<dirName>_CSV" subfolder. A null result skips
         // that step without writing anything and without stopping the loop.
-        MeshReader.BreakPointMeshData meshdata = reader.ReadBreakPointTimeData(breakPointPath + dirName + "_CSV\\" + timedata.CSVFileName,timedata);
+        MeshReader.BreakPointMeshData meshdata = reader.ReadBreakPointTimeData(Path.Combine(breakPointPath, dirName + "_CSV", timedata.CSVFileName),timedata);
         if (null != meshdata) {
-          string outPath = breakPointPath + dirName + "_SHAPE\\";
+          string outPath = Path.Combine(breakPointPath, dirName + "_SHAPE");
           Directory.CreateDirectory(outPath);
           // Drops the last four characters, which assumes a three-letter extension such as ".csv".
           // The outputs share this base name and differ only by extension.
-          outPath += timedata.CSVFileName.Substring(0,timedata.CSVFileName.Length-4);
+          outPath = Path.Combine(outPath, timedata.CSVFileName.Substring(0,timedata.CSVFileName.Length-4));
           ShapefileWriter shpFile = new ShapefileWriter(outPath);
           shpFile.ShapeFileOpen();
           // Shape type 5 is the polygon type in the shapefile format. Each mesh cell is written as

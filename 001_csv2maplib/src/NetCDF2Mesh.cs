@@ -16,11 +16,11 @@ namespace csv2map_lib {
 		}
 
 		public int ConvertMesh(string ncfilename, string meshdir, string cdldir, string layreStr) {
-			if (meshdir.Substring(meshdir.Length - 1) != @"\") meshdir += @"\";
-			if (cdldir.Substring(cdldir.Length - 1) != @"\") cdldir += @"\";
+			if (meshdir.Substring(meshdir.Length - 1) != System.IO.Path.DirectorySeparatorChar.ToString()) meshdir += System.IO.Path.DirectorySeparatorChar;
+			if (cdldir.Substring(cdldir.Length - 1) != System.IO.Path.DirectorySeparatorChar.ToString()) cdldir += System.IO.Path.DirectorySeparatorChar;
 
 			// ncファイル名からcdlファイル名を作成し、CDLファイルを作る
-			string cdlFilename = ncfilename.Substring(ncfilename.LastIndexOf('\\') + 1);
+			string cdlFilename = System.IO.Path.GetFileName(ncfilename);
 			cdlFilename = cdlFilename.Substring(0, cdlFilename.LastIndexOf('.')) + ".cdl";
 			cdlFilename = cdldir + cdlFilename;
 
@@ -39,7 +39,7 @@ namespace csv2map_lib {
 			if (!isFileNameComponent(cdl.globalattributes.breakpoint_id)) {
 				throw new System.IO.InvalidDataException("breakpoint_id is not a valid file name: " + cdl.globalattributes.breakpoint_id);
 			}
-			string outpath = meshdir + cdl.globalattributes.breakpoint_id + @"\" + cdl.globalattributes.breakpoint_id + @"_CSV\";
+			string outpath = System.IO.Path.Combine(meshdir, cdl.globalattributes.breakpoint_id, cdl.globalattributes.breakpoint_id + "_CSV") + System.IO.Path.DirectorySeparatorChar;
 			if (layreStr == "") layreStr = cdl.globalattributes.breakpoint_id;
 
 			// directory作成
@@ -73,9 +73,9 @@ namespace csv2map_lib {
 								meshdata.Last()[6] = (lon0 + (Common.Mesh3rdWidth / p0)).ToString();
 								meshdata.Last()[7] = lat0.ToString();
 								meshdata.Last()[8] = (lon0 + (Common.Mesh3rdWidth / p0)).ToString();
-								meshdata.Last()[9] = (lat0 + (Common.Mesh3rdWidth / p0)).ToString();
+								meshdata.Last()[9] = (lat0 + (Common.Mesh3rdHeight / p0)).ToString();
 								meshdata.Last()[10] = lon0.ToString();
-								meshdata.Last()[11] = (lat0 + (Common.Mesh3rdWidth / p0)).ToString();
+								meshdata.Last()[11] = (lat0 + (Common.Mesh3rdHeight / p0)).ToString();
 							}
 						}
 					}
@@ -91,7 +91,7 @@ namespace csv2map_lib {
 							_aSw.WriteLine(String.Join(",", outline));
 						}
 						_aSw.Close();
-						outlist.Add(outfile.Substring(outfile.LastIndexOf('\\') + 1));	// フルパスから、ファイル名だけ取得
+						outlist.Add(System.IO.Path.GetFileName(outfile));	// フルパスから、ファイル名だけ取得
 						outtimelist.Add(cdl.maindata.time[time]);
 					}
 				}
@@ -117,9 +117,9 @@ namespace csv2map_lib {
 							meshmaxdata.Last()[6] = (lon0 + (Common.Mesh3rdWidth / p0)).ToString();
 							meshmaxdata.Last()[7] = lat0.ToString();
 							meshmaxdata.Last()[8] = (lon0 + (Common.Mesh3rdWidth / p0)).ToString();
-							meshmaxdata.Last()[9] = (lat0 + (Common.Mesh3rdWidth / p0)).ToString();
+							meshmaxdata.Last()[9] = (lat0 + (Common.Mesh3rdHeight / p0)).ToString();
 							meshmaxdata.Last()[10] = lon0.ToString();
-							meshmaxdata.Last()[11] = (lat0 + (Common.Mesh3rdWidth / p0)).ToString();
+							meshmaxdata.Last()[11] = (lat0 + (Common.Mesh3rdHeight / p0)).ToString();
 						}
 					}
 				}
@@ -136,13 +136,13 @@ namespace csv2map_lib {
 				}
 
 				// BREAK_POINT.CSV
-				var breakpointSw = new System.IO.StreamWriter(meshdir + cdl.globalattributes.breakpoint_id + @"\" + "BREAK_POINT.CSV", false, Encoding.GetEncoding("Shift_JIS"));
+				var breakpointSw = new System.IO.StreamWriter(System.IO.Path.Combine(meshdir, cdl.globalattributes.breakpoint_id, "BREAK_POINT.CSV"), false, Encoding.GetEncoding("Shift_JIS"));
 				breakpointSw.WriteLine("破堤点座標_経度,破堤点座標_緯度,シンボルマーク番号");
 				breakpointSw.WriteLine(cdl.globalattributes.breakpoint_position_center_lon + "," + cdl.globalattributes.breakpoint_position_center_lat + ",4");
 				breakpointSw.WriteLine("名称,レイヤー名,浸水深データファイル名");
-				breakpointSw.WriteLine("最大値,MAX," + cdl.globalattributes.breakpoint_id + "_max.CSV");
+				breakpointSw.WriteLine("最大値,MAX," + cdl.globalattributes.breakpoint_id + "_MAX.CSV");
 				breakpointSw.WriteLine("浸水深データ数,,");
-				breakpointSw.WriteLine(outlist.Count);
+				breakpointSw.WriteLine(outlist.Count + ",,");
 				breakpointSw.WriteLine("名称,レイヤー名,浸水深データファイル名");
 				for (int i = 0; i < outlist.Count; i++) {
 					breakpointSw.WriteLine(cdl.globalattributes.breakpoint_position_name + "_" + outtimelist[i].ToString("00000") + "分," + layreStr + "_" + outtimelist[i].ToString("00000") + "m," + outlist[i]);
