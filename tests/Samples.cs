@@ -32,6 +32,14 @@ namespace Tests
                 F(x), F(y), F(x + W), F(y), F(x + W), F(y + H), F(x), F(y + H));
         }
 
+        /// <summary>A MAXALL_TIME.CSV row: start, max depth and its time, drain times and duration, max speed.</summary>
+        public static string TimeRow(int i, int j, int start, double maxDepth, int maxTime, int duration)
+        {
+            var cells = MeshRow(i, j, 0, 0, 0).Split(',');
+            return string.Join(",", new[] { cells[0], start.ToString(), F(maxDepth, "0.000"), maxTime.ToString(),
+                "100", "110", "120", "130", duration.ToString(), "0.500" }.Concat(cells.Skip(4)));
+        }
+
         public static string[] MeshLines(params string[] rows)
         {
             return new[] { "浸水メッシュ数", rows.Length.ToString(), MeshHeader }.Concat(rows).ToArray();
@@ -84,6 +92,9 @@ namespace Tests
         {
             var dir = Path.Combine(parent, "MAXALL");
             Write(Path.Combine(dir, "MAXALL_CSV", "MAXALL.CSV"), MeshLines(RowsMax));
+            Write(Path.Combine(dir, "MAXALL_CSV", "MAXALL_TIME.CSV"), "浸水メッシュ数", "2",
+                "メッシュコード,浸水開始時間,最大浸水深,最大浸水深時間,排水時間0.5m,排水時間0.3m,排水時間0.05m,排水時間0.01m,浸水継続時間0.5m,最大流速,P1経度,P1緯度,P2経度,P2緯度,P3経度,P3緯度,P4経度,P4緯度",
+                TimeRow(0, 0, 30, 1.2, 60, 720), TimeRow(1, 0, 20, 3.5, 90, 1500));
             return dir;
         }
 
