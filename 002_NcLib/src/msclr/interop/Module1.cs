@@ -5,56 +5,6 @@ using System.Runtime.InteropServices;
 
 namespace msclr.interop
 {
-	internal class context_node_base
-	{
-		public static bool _Needs_Context = true;
-
-		public context_node_base()
-		{
-		}
-	}
-
-	internal class marshal_context : IDisposable
-	{
-		internal readonly LinkedList<object> _clean_up_list = new LinkedList<object>();
-
-		public marshal_context()
-		{
-		}
-
-		private void _Do_cleanup()
-		{
-			// Disposes each IDisposable node in list order; other nodes are skipped and the list
-			// is not cleared, so a second cleanup repeats the disposals.
-			foreach (object node in _clean_up_list)
-			{
-				IDisposable disposable = node as IDisposable;
-				if (disposable != null)
-					disposable.Dispose();
-			}
-		}
-
-		protected virtual void Dispose(bool disposing)
-		{
-			// Cleanup runs only on explicit disposal; there is no finalizer.
-			if (disposing)
-				_Do_cleanup();
-		}
-
-		public void Dispose()
-		{
-			Dispose(true);
-			GC.SuppressFinalize(this);
-		}
-
-		public class ContextHandle
-		{
-			public ContextHandle()
-			{
-			}
-		}
-	}
-
 	internal class NativeBuffer : context_node_base, IDisposable
 	{
 		private unsafe sbyte* _ptr;
@@ -113,5 +63,60 @@ namespace msclr.interop
 			Dispose(true);
 			GC.SuppressFinalize(this);
 		}
+	}
+}
+
+/// <summary>
+/// The C++/CLI module's own functions: the netCDF C library (libnetcdf) and the C runtime's
+/// malloc/free, which NcConverter and the msclr.interop nodes call.
+/// </summary>
+internal static unsafe class Module1
+{
+	private const string NetCdf = "libnetcdf.so.19";
+
+	[DllImport(NetCdf)]
+	public static extern sbyte* nc_strerror(int ncerr);
+
+	[DllImport(NetCdf)]
+	public static extern int nc_open(sbyte* path, int mode, int* ncidp);
+
+	[DllImport(NetCdf)]
+	public static extern int nc_close(int ncid);
+
+	[DllImport(NetCdf)]
+	public static extern int nc_inq_atttype(int ncid, int varid, sbyte* name, int* xtypep);
+
+	[DllImport(NetCdf)]
+	public static extern int nc_inq_attlen(int ncid, int varid, sbyte* name, ulong* lenp);
+
+	[DllImport(NetCdf)]
+	public static extern int nc_get_att_text(int ncid, int varid, sbyte* name, sbyte* ip);
+
+	[DllImport("libc", EntryPoint = "malloc")]
+	private static extern void* c_malloc(UIntPtr size);
+
+	[DllImport("libc", EntryPoint = "free")]
+	private static extern void c_free(void* p);
+
+	public static void* malloc(ulong size)
+	{
+		return c_malloc(new UIntPtr(size));
+	}
+
+	public static void free(void* p)
+	{
+		c_free(p);
+	}
+
+	// frees a native character buffer (NativeBuffer).
+	public static void jv(sbyte* p)
+	{
+		c_free(p);
+	}
+
+	// frees a native buffer (NativeHandle).
+	public static void nj(void* p)
+	{
+		c_free(p);
 	}
 }
