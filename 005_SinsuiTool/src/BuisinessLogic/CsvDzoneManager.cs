@@ -1,4 +1,5 @@
 using SinsuiTool.BuisinessLogic.Convert;
+using SinsuiTool.BuisinessLogic.Entities;
 using SinsuiTool.BuisinessLogic.Files;
 using SinsuiTool.BuisinessLogic.Result;
 using SinsuiTool.Common;

@@ -7,13 +7,11 @@ using ExtendTreeView;
 using SinsuiTool.BuisinessLogic.Convert;
 using SinsuiTool.BuisinessLogic.Entities;
 using SinsuiTool.Common;
-using SinsuiTool.Control;
 using SinsuiTool.Utility;
 using csv2map_lib;
 using SinsuiTool.Config;
 using SinsuiTool.BuisinessLogic.Result;
 using SinsuiTool.BuisinessLogic.Entities.Contour;
-using SinsuiTool.BuisinessLogic.Validation;
 using SinsuiTool.BuisinessLogic.Files;
 #endregion
 
@@ -501,7 +499,7 @@ namespace SinsuiTool.BuisinessLogic
             }
             catch (Exception e)
             {
-                LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, string.Format("create folder error.({0})", directoryPath), e);
+                LogWriter.Log.Write(LoggerLib.LogLevel.Error, string.Format("create folder error.({0})", directoryPath), e);
                 results.Add(new ConvertResult() { Message = $"フォルダを作成できません。[{directoryPath}]" });
             }
 

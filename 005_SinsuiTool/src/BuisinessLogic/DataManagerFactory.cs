@@ -51,11 +51,11 @@ namespace SinsuiTool.BuisinessLogic
         private static DataManager KasenCodeFactory(string path, FileType targetFileType)
         {
 
-            // With Both, the CSV form is tried first, so a folder that satisfies both checks
+            // With Auto, the CSV form is tried first, so a folder that satisfies both checks
             // always gets the CSV manager. Any other FileType value yields null.
             switch (targetFileType)
             {
-                case FileType.Both:
+                case FileType.Auto:
                     if (CsvKasenCodeManager.IsKasenCode(path))
                     {
                         return new CsvKasenCodeManager(path);
@@ -91,7 +91,7 @@ namespace SinsuiTool.BuisinessLogic
         /// <returns></returns>
         private static DataManager DzoneFactory(string path, FileType targetFileType)
         {
-            // dZone data only exists as CSV here, so a NetCDF-only request never matches; Both and
+            // dZone data only exists as CSV here, so a NetCDF-only request never matches; Auto and
             // CSV fall through to the CSV check.
             if (targetFileType == FileType.NetCDF)
             {
@@ -133,10 +133,10 @@ namespace SinsuiTool.BuisinessLogic
         /// <returns></returns>
         private static DataManager MaxAllFactory(string path, FileType targetFileType)
         {
-            // With Both, the CSV check runs first and wins when both forms are present.
+            // With Auto, the CSV check runs first and wins when both forms are present.
             switch (targetFileType)
             {
-                case FileType.Both:
+                case FileType.Auto:
                     if (CsvMaxAllManager.IsMaxAll(path))
                     {
                         return new CsvMaxAllManager(path);
@@ -172,11 +172,11 @@ namespace SinsuiTool.BuisinessLogic
         /// <returns></returns>
         private static DataManager BreakpointFactory(string path, FileType targetFileType)
         {
-            // Breakpoint folders are tried last, after river and maximum-value folders; with Both
+            // Breakpoint folders are tried last, after river and maximum-value folders; with Auto
             // the CSV check runs before the NetCDF one.
             switch (targetFileType)
             {
-                case FileType.Both:
+                case FileType.Auto:
                     if (CsvBreakPointManager.IsBreakPoint(path))
                     {
                         return new CsvBreakPointManager(path);

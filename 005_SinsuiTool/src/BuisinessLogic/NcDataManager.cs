@@ -1,5 +1,4 @@
 using SinsuiTool.Common;
-using SinsuiTool.DataAccess;
 
 namespace SinsuiTool.BuisinessLogic
 {

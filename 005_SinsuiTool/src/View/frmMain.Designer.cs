@@ -1,7 +1,6 @@
 using SinsuiTool.Common;
 using SinsuiTool.BuisinessLogic;
 using SinsuiTool.Event;
-using SinsuiTool.Parser;
 using SinsuiTool.Utility;
 using System;
 using System.Collections.Generic;
@@ -93,7 +92,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         return;
       }
     }
@@ -165,7 +164,7 @@ namespace SinsuiTool.View
 
       switch (mode)
       {
-        case ViewMode.Initial:
+        case ViewMode.None:
           map = MapInitialState;
           break;
 
@@ -344,10 +343,11 @@ namespace SinsuiTool.View
     {
       try
       {
+        this.SetFolder(Config.UserSettings.Load(Constant.DataFolder).SelectedFolder);
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
     }
@@ -363,7 +363,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -381,7 +381,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -400,7 +400,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -419,7 +419,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -438,7 +438,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -457,7 +457,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -476,7 +476,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -495,7 +495,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -514,7 +514,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally
@@ -533,6 +533,8 @@ namespace SinsuiTool.View
         if (e.Type == FolderSelectType.Decided)
         {
           this.manager = e.Manager;
+          System.IO.Directory.CreateDirectory(Constant.DataFolder);
+          new Config.UserSettings { SelectedFolder = e.SelectedFolder }.Save(Constant.DataFolder);
           this.manager.SetProgress = this.SetProgress;
           btnCsvNetCDF.Text = GetButtonCaptionCsvNetCDF(manager);
           await CheckFormatAsync();
@@ -540,7 +542,7 @@ namespace SinsuiTool.View
       }
       catch (Exception ex)
       {
-        LogWriter.Log.Write(LoggerLib.LogLevel.ERROR, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
+        LogWriter.Log.Write(LoggerLib.LogLevel.Error, SinsuiTool.Utility.Util.GetCurrentMethodFullName(), ex);
         ShowErrorMessage("エラーが発生しました。", ex);
       }
       finally

@@ -37,7 +37,7 @@ namespace SinsuiTool.BuisinessLogic.Files
             /// Line 0 is skipped by LoadBreakPoints and checked only for column count in
             /// CheckFormatLine.
             /// </summary>
-            public static readonly Line.CsvLine LineInfo = new Line.CsvLine(no: 0, count: 6);
+            public static readonly Line.CsvLine LineInfo = new Line.CsvLine(lineNo: 0, colCount: 6);
         }
 
         #endregion
@@ -55,9 +55,9 @@ namespace SinsuiTool.BuisinessLogic.Files
             /// layout.
             /// </summary>
             public static readonly Line.CsvLine LineInfo = new Line.CsvLine(
-                no: 1
-                , count: 6
-                , cols: new List<CsvColumn>{ Col.BreakpointNo, Col.Observatory, Col.RiverName
+                lineNo: 1
+                , colCount: 6
+                , colInfos: new List<CsvColumn>{ Col.BreakpointNo, Col.Observatory, Col.RiverName
                     , Col.Position, Col.Office, Col.ObservatoryNo }
                 );
 

@@ -1,7 +1,7 @@
 using SinsuiTool.BuisinessLogic;
 using SinsuiTool.BuisinessLogic.Result;
 using SinsuiTool.Utility;
-using SinsuiTool.Utility.LogWriter;
+using static SinsuiTool.Utility.LogWriter;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

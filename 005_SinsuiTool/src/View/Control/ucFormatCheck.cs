@@ -2,7 +2,7 @@ using SinsuiTool.Common;
 using SinsuiTool.BuisinessLogic.Result;
 using LoggerLib;
 using SinsuiTool.Utility;
-using SinsuiTool.Utility.LogWriter;
+using static SinsuiTool.Utility.LogWriter;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -370,7 +370,7 @@ namespace SinsuiTool.View.Control
             }
             catch (Exception ex)
             {
-                Log.Write(LogLevel.ERROR, "formatcheck visible change error.", ex);
+                Log.Write(LogLevel.Error, "formatcheck visible change error.", ex);
                 this.ShowErrorMessage("エラーが発生しました。", ex);
             }
         }
@@ -386,7 +386,7 @@ namespace SinsuiTool.View.Control
             }
             catch (Exception ex)
             {
-                Log.Write(LogLevel.ERROR, "show report error.", ex);
+                Log.Write(LogLevel.Error, "show report error.", ex);
                 this.ShowErrorMessage("エラーが発生しました。", ex);
             }
         }
@@ -408,7 +408,7 @@ namespace SinsuiTool.View.Control
             }
             catch (Exception ex)
             {
-                Log.Write(LogLevel.ERROR, "show report error.", ex);
+                Log.Write(LogLevel.Error, "show report error.", ex);
                 this.ShowErrorMessage("エラーが発生しました。", ex);
             }
         }
@@ -424,7 +424,7 @@ namespace SinsuiTool.View.Control
             }
             catch (Exception ex)
             {
-                Log.Write(LogLevel.ERROR, "save csv error.", ex);
+                Log.Write(LogLevel.Error, "save csv error.", ex);
                 this.ShowErrorMessage("エラーが発生しました。", ex);
             }
         }

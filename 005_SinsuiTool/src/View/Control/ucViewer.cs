@@ -15,7 +15,7 @@ namespace SinsuiTool.View.Control
     using SinsuiTool.Common;
     using SinsuiTool.Config;
     using SinsuiTool.Graphic;
-    using SinsuiTool.Utility.LogWriter;
+    using static SinsuiTool.Utility.LogWriter;
     using TextBox = System.Windows.Forms.TextBox;
 
     /// <summary>

@@ -48,12 +48,12 @@ namespace SinsuiTool.BuisinessLogic.Files.Columns
         protected FormatCheckResult CheckFormatColNarrowWide(string col, bool narrow, bool wide)
         {
             // With both flags true or both false, no character-width check is made.
-            if (narrow && !wide && !col.IsNarrow())
+            if (narrow && !wide && !Util.IsNarrow(col))
             {
                 return CreateCheckedInfoNg("半角のみで入力してください。");
             }
 
-            if (!narrow && wide && !col.IsWide())
+            if (!narrow && wide && !Util.IsWide(col))
             {
                 return CreateCheckedInfoNg("全角のみで入力してください。");
             }

@@ -17,10 +17,10 @@ namespace SinsuiTool.BuisinessLogic.Files.Columns
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        /// <param name="no">列番号</param>
+        /// <param name="columnNo">列番号</param>
         /// <param name="fixValue">固定値</param>
-        public CsvColumnFix(int no, string fixValue)
-            : base(no)
+        public CsvColumnFix(int columnNo, string fixValue)
+            : base(columnNo)
         {
             FixValue = fixValue;
         }

@@ -29,9 +29,9 @@ namespace SinsuiTool.BuisinessLogic.Files.Columns
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        /// <param name="no">列番号</param>
-        public CsvColumnLatitude(int no)
-            : base(no, MinLat, MaxLat)
+        /// <param name="columnNo">列番号</param>
+        public CsvColumnLatitude(int columnNo)
+            : base(columnNo, MinLat, MaxLat)
         {
         }
 

@@ -29,9 +29,9 @@ namespace SinsuiTool.BuisinessLogic.Files.Columns
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        /// <param name="no">列番号</param>
-        public CsvColumnLongitude(int no)
-            : base(no, MinLon, MaxLon)
+        /// <param name="columnNo">列番号</param>
+        public CsvColumnLongitude(int columnNo)
+            : base(columnNo, MinLon, MaxLon)
         {
         }
 

@@ -16,9 +16,9 @@ namespace SinsuiTool.BuisinessLogic.Files.Columns
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        /// <param name="no">列番号</param>
-        public CsvColumnMeshCode(int no)
-            : base(no, 1, 15, 1, null)
+        /// <param name="columnNo">列番号</param>
+        public CsvColumnMeshCode(int columnNo)
+            : base(columnNo, 1, 15, 1, null)
         {
         }
     }

@@ -21,14 +21,14 @@ namespace SinsuiTool.BuisinessLogic.Files.Columns
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        /// <param name="no">列番号</param>
-        /// <param name="minVal">列値最小値</param>
-        /// <param name="maxVal">列値最大値</param>
-        public CsvColumnReal(int no, double? minVal, double? maxVal)
-            : base(no)
+        /// <param name="columnNo">列番号</param>
+        /// <param name="min">列値最小値</param>
+        /// <param name="max">列値最大値</param>
+        public CsvColumnReal(int columnNo, double? min = null, double? max = null)
+            : base(columnNo)
         {
-            MinValue = minVal;
-            MaxValue = maxVal;
+            MinValue = min;
+            MaxValue = max;
         }
 
         /// <summary>

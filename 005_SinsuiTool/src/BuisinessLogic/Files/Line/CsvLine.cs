@@ -26,27 +26,27 @@ namespace SinsuiTool.BuisinessLogic.Files.Line
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        /// <param name="no">行番号</param>
-        /// <param name="count">列数</param>
-        public CsvLine(int no, int count)
+        /// <param name="lineNo">行番号</param>
+        /// <param name="colCount">列数</param>
+        public CsvLine(int lineNo, int colCount)
         {
             // The two-argument form leaves ColInfos null, so callers must not pass ColInfos for
             // header lines.
-            LineNo = no;
-            ColCount = count;
+            LineNo = lineNo;
+            ColCount = colCount;
         }
 
         /// <summary>
         /// コンストラクタ
         /// </summary>
-        /// <param name="no">行番号</param>
-        /// <param name="count">列数</param>
-        /// <param name="cols">列情報リスト</param>
-        public CsvLine(int no, int count, List<CsvColumn> cols)
-            : this(no, count)
+        /// <param name="lineNo">行番号</param>
+        /// <param name="colCount">列数</param>
+        /// <param name="colInfos">列情報リスト</param>
+        public CsvLine(int lineNo, int colCount, List<CsvColumn> colInfos)
+            : this(lineNo, colCount)
         {
             // The list is stored by reference, not copied.
-            ColInfos = cols;
+            ColInfos = colInfos;
         }
     }
 }
