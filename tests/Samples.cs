@@ -98,6 +98,20 @@ namespace Tests
             return dir;
         }
 
+        /// <summary>DZONE\DZONE_CSV\DZONE.CSV with zone types 1, 2 and 3.</summary>
+        public static string Dzone(string parent)
+        {
+            var dir = Path.Combine(parent, "DZONE");
+            var rows = new[] { (0, 0, 1), (1, 0, 2), (1, 1, 3) }.Select(c =>
+            {
+                var cells = MeshRow(c.Item1, c.Item2, 0, 0, 0).Split(',');
+                return string.Join(",", new[] { cells[0], c.Item3.ToString() }.Concat(cells.Skip(4)));
+            }).ToArray();
+            Write(Path.Combine(dir, "DZONE_CSV", "DZONE.CSV"),
+                new[] { "メッシュ数", rows.Length.ToString(), "メッシュコード,区域区分,P1経度,P1緯度,P2経度,P2緯度,P3経度,P3緯度,P4経度,P4緯度" }.Concat(rows).ToArray());
+            return dir;
+        }
+
         /// <summary>Depth and speed legends in the form ColorReader and the settings read.</summary>
         public static (string depth, string speed) Legends(string dir)
         {

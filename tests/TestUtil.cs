@@ -9,6 +9,20 @@ namespace Tests
     /// </summary>
     static class TestUtil
     {
+        static readonly object configLock = new object();
+
+        /// <summary>Loads the program's settings once (legend CSVs are written with defaults).</summary>
+        public static void LoadConfig()
+        {
+            lock (configLock)
+            {
+                if (SinsuiTool.Config.SinsuiToolConfig.Instance == null)
+                {
+                    SinsuiTool.Config.SinsuiToolConfig.Load(Directory.GetCurrentDirectory());
+                }
+            }
+        }
+
         public static string NewFolder()
         {
             var dir = Path.Combine(Path.GetTempPath(), "sinsui_" + Guid.NewGuid().ToString("N"));

@@ -8,7 +8,7 @@ dotnet build tests/Tests.csproj -c Release -nologo -v q || exit 1
 xml=$(mktemp)
 # run in a scratch folder: the program's Windows data folders become relative folders there
 cd "$(mktemp -d)"
-mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
   "$root/tests/bin/Release/net48/Tests.dll" -noshadow -xml "$xml" "$@"
 rc=$?
 python3 - "$xml" <<'PY'
