@@ -32,6 +32,14 @@ namespace Tests
                 F(x), F(y), F(x + W), F(y), F(x + W), F(y + H), F(x), F(y + H));
         }
 
+        /// <summary>A time file (MAXALL_TIME.CSV, BPnnn_TIME.CSV) of two meshes.</summary>
+        public static readonly string[] TimeLines =
+        {
+            "浸水メッシュ数", "2",
+            "メッシュコード,浸水開始時間,最大浸水深,最大浸水深時間,排水時間0.5m,排水時間0.3m,排水時間0.05m,排水時間0.01m,浸水継続時間0.5m,最大流速,P1経度,P1緯度,P2経度,P2緯度,P3経度,P3緯度,P4経度,P4緯度",
+            TimeRow(0, 0, 30, 1.2, 60, 720), TimeRow(1, 0, 20, 3.5, 90, 1500)
+        };
+
         /// <summary>A MAXALL_TIME.CSV row: start, max depth and its time, drain times and duration, max speed.</summary>
         public static string TimeRow(int i, int j, int start, double maxDepth, int maxTime, int duration)
         {
@@ -92,9 +100,7 @@ namespace Tests
         {
             var dir = Path.Combine(parent, "MAXALL");
             Write(Path.Combine(dir, "MAXALL_CSV", "MAXALL.CSV"), MeshLines(RowsMax));
-            Write(Path.Combine(dir, "MAXALL_CSV", "MAXALL_TIME.CSV"), "浸水メッシュ数", "2",
-                "メッシュコード,浸水開始時間,最大浸水深,最大浸水深時間,排水時間0.5m,排水時間0.3m,排水時間0.05m,排水時間0.01m,浸水継続時間0.5m,最大流速,P1経度,P1緯度,P2経度,P2緯度,P3経度,P3緯度,P4経度,P4緯度",
-                TimeRow(0, 0, 30, 1.2, 60, 720), TimeRow(1, 0, 20, 3.5, 90, 1500));
+            Write(Path.Combine(dir, "MAXALL_CSV", "MAXALL_TIME.CSV"), TimeLines);
             return dir;
         }
 
@@ -109,6 +115,27 @@ namespace Tests
             }).ToArray();
             Write(Path.Combine(dir, "DZONE_CSV", "DZONE.CSV"),
                 new[] { "メッシュ数", rows.Length.ToString(), "メッシュコード,区域区分,P1経度,P1緯度,P2経度,P2緯度,P3経度,P3緯度,P4経度,P4緯度" }.Concat(rows).ToArray());
+            return dir;
+        }
+
+        /// <summary>KENSAKU with WL_STATION.CSV and TIME_CSV\BPnnn_TIME.CSV.</summary>
+        public static string Kensaku(string parent, string bp = "BP001")
+        {
+            var dir = Path.Combine(parent, "KENSAKU");
+            Write(Path.Combine(dir, "WL_STATION.CSV"), "破堤点No,観測所名,水系・河川名,決壊位置,事務所,局番",
+                $"{bp},観測所,荒川,左岸１０ｋ,12345,678");
+            Write(Path.Combine(dir, "TIME_CSV", bp + "_TIME.CSV"), TimeLines);
+            return dir;
+        }
+
+        /// <summary>A river folder: METADATA.CSV, BP001, MAXALL, KENSAKU and DZONE.</summary>
+        public static string River(string dir)
+        {
+            Metadata(dir, "BP001");
+            BreakPoint(dir);
+            MaxAll(dir);
+            Kensaku(dir);
+            Dzone(dir);
             return dir;
         }
 

@@ -18,6 +18,7 @@ namespace csv2map_lib {
 		public int ConvertMesh(string ncfilename, string meshdir, string cdldir, string layreStr) {
 			if (meshdir.Substring(meshdir.Length - 1) != System.IO.Path.DirectorySeparatorChar.ToString()) meshdir += System.IO.Path.DirectorySeparatorChar;
 			if (cdldir.Substring(cdldir.Length - 1) != System.IO.Path.DirectorySeparatorChar.ToString()) cdldir += System.IO.Path.DirectorySeparatorChar;
+			System.IO.Directory.CreateDirectory(cdldir);
 
 			// ncファイル名からcdlファイル名を作成し、CDLファイルを作る
 			string cdlFilename = System.IO.Path.GetFileName(ncfilename);

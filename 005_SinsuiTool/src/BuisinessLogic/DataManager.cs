@@ -137,12 +137,12 @@ namespace SinsuiTool.BuisinessLogic
         }
 
         /// <summary>
-        /// Fixed location of the CDL templates. The trailing separator keeps the value a folder
+        /// Fixed location of the CDL files (C:\ProgramData\SinsuiTool\cdl\ on Windows). The trailing separator keeps the value a folder
         /// path when the converter joins file names onto it.
         /// </summary>
         protected string GetCdlFolderPath()
         {
-            return Path.Combine(@"C:\ProgramData\SinsuiTool", @"cdl\");
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SinsuiTool", "cdl" + Path.DirectorySeparatorChar);
         }
 
         /// <summary>
