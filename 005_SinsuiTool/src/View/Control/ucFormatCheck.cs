@@ -346,7 +346,7 @@ namespace SinsuiTool.View.Control
             }
 
             // 改行コードをCR+LFに置き換え
-            var result = String.Join("\r\n", this.txtEditor.Text.Split('\n'));
+            var result = String.Join("\r\n", this.txtEditor.Lines);
 
             File.WriteAllText(this.txtEditorPath.Text, result, EditorEnc);
         }
