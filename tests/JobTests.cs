@@ -132,6 +132,8 @@ namespace Tests
             Assert.Equal(2, ok.Count);
             Assert.Contains(results, r => r.Result != ResultCode.OK && r.Message.Contains("MAXALL_CONTOUR.csv"));
             Assert.True(File.Exists(Path.Combine(river, "BP001", "BP001_SHAPE", "BP001_MAX.shp")));
+            // KENSAKU converts nothing
+            Assert.Empty(new CsvKensakuManager(Path.Combine(river, "KENSAKU")).ConvertBatch());
         }
 
         [Fact]
