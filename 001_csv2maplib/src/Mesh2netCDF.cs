@@ -151,20 +151,8 @@ namespace csv2map_lib
         {
             string csvFolder = Path.Combine(maxAllPath, "MAXALL_CSV");
             List<MeshReader.MeshData> meshs = reader.ReadMaxAllData(Path.Combine(csvFolder, "MAXALL.CSV")) ?? new List<MeshReader.MeshData>();
-            var grid = new MeshGrid(meshs.Select(m => m.MeshCode));
-            var sb = new StringBuilder();
-            sb.AppendLine("netcdf MAXALL {");
-            sb.Append(fill(data.cdlMaxallDimensions, grid, 0));
-            sb.Append(data.cdlMaxallVariables);
-            variableWrite(sb, "depthMax", "m");
-            variableWrite(sb, "speedMax", "m/s");
-            sb.Append(data.cldMaxallGlobalAttributes);
-            sb.AppendLine("data:");
-            appendGrid(sb, grid, meshs);
-            sb.AppendLine(dataLine("depthMax", grid.Values(meshs, m => m.Depth).Select(num)));
-            sb.AppendLine(dataLine("speedMax", grid.Values(meshs, m => m.Speed).Select(num)));
-            sb.AppendLine("}");
-            writeNc(sb.ToString(), Path.Combine(cdlFolder, "MAXALL.cdl"), Path.Combine(maxAllPath, "MAXALL.NC"));
+            writeMaxAllNc("MAXALL", meshs, new[] { "depthMax", "speedMax" }, new[] { "m", "m/s" },
+                (m, c) => c == 0 ? m.Depth : m.Speed, cdlFolder, maxAllPath);
 
             // 最大包絡(時間)ファイル: メッシュコード,浸水開始時間,最大浸水深,最大浸水深時間,排水時間(4種),浸水継続時間,最大流速,P1～P4
             string[] names = { "flood_start_time", "flood_max_depth", "flood_max_depth_time", "drain_time_05", "drain_time_03", "drain_time_005", "drain_time_001", "drain_continue_time_05", "max_flow_speed" };
@@ -187,25 +175,34 @@ namespace csv2map_lib
                     rows[code] = values;
                 }
             }
-            var timeGrid = new MeshGrid(rows.Keys);
             var meshRows = rows.Select(r => new MeshReader.MeshData { MeshCode = r.Key }).ToList();
-            sb = new StringBuilder();
-            sb.AppendLine("netcdf MAXALL_TIME {");
-            sb.Append(fill(data.cdlMaxallDimensions, timeGrid, 0));
+            writeMaxAllNc("MAXALL_TIME", meshRows, names, new string[names.Length], (m, c) => rows[m.MeshCode][c], cdlFolder, maxAllPath);
+        }
+
+        /// <summary>
+        /// MAXALL系のNCファイル: 格子に (lat, lon) の変数 names を並べる。value(メッシュ, 変数番号)
+        /// </summary>
+        private void writeMaxAllNc(string name, List<MeshReader.MeshData> meshs, string[] names, string[] units,
+            Func<MeshReader.MeshData, int, double> value, string cdlFolder, string maxAllPath)
+        {
+            var grid = new MeshGrid(meshs.Select(m => m.MeshCode));
+            var sb = new StringBuilder();
+            sb.AppendLine("netcdf " + name + " {");
+            sb.Append(fill(data.cdlMaxallDimensions, grid, 0));
             sb.Append(data.cdlMaxallVariables);
-            foreach (string n in names)
+            for (int c = 0; c < names.Length; c++)
             {
-                variableWrite(sb, n, null);
+                variableWrite(sb, names[c], units[c]);
             }
             sb.Append(data.cldMaxallGlobalAttributes);
             sb.AppendLine("data:");
-            appendGrid(sb, timeGrid, meshRows);
+            appendGrid(sb, grid, meshs);
             for (int c = 0; c < names.Length; c++)
             {
-                sb.AppendLine(dataLine(names[c], timeGrid.Values(meshRows, m => rows[m.MeshCode][c]).Select(num)));
+                sb.AppendLine(dataLine(names[c], grid.Values(meshs, m => value(m, c)).Select(num)));
             }
             sb.AppendLine("}");
-            writeNc(sb.ToString(), Path.Combine(cdlFolder, "MAXALL_TIME.cdl"), Path.Combine(maxAllPath, "MAXALL_TIME.NC"));
+            writeNc(sb.ToString(), Path.Combine(cdlFolder, name + ".cdl"), Path.Combine(maxAllPath, name + ".NC"));
         }
 
         private string fill(string template, MeshGrid grid, int timeCount)
@@ -265,9 +262,10 @@ namespace csv2map_lib
         /// </summary>
         private class MeshGrid
         {
-            public List<double> Lons = new List<double>();
-            public List<double> Lats = new List<double>();
-            private Dictionary<long, Tuple<int, int>> index = new Dictionary<long, Tuple<int, int>>();
+            public readonly List<double> Lons;
+            public readonly List<double> Lats;
+            // メッシュコード → 格子順(lat, lon)の位置
+            private readonly Dictionary<long, int> cell = new Dictionary<long, int>();
 
             public MeshGrid(IEnumerable<long> meshCodes)
             {
@@ -281,9 +279,11 @@ namespace csv2map_lib
                 }
                 Lons = cells.Values.Select(c => c.Item1).Distinct().OrderBy(v => v).ToList();
                 Lats = cells.Values.Select(c => c.Item2).Distinct().OrderBy(v => v).ToList();
+                var lonIndex = Lons.Select((v, i) => new { v, i }).ToDictionary(p => p.v, p => p.i);
+                var latIndex = Lats.Select((v, i) => new { v, i }).ToDictionary(p => p.v, p => p.i);
                 foreach (var c in cells)
                 {
-                    index[c.Key] = Tuple.Create(Lats.IndexOf(c.Value.Item2), Lons.IndexOf(c.Value.Item1));
+                    cell[c.Key] = latIndex[c.Value.Item2] * Lons.Count + lonIndex[c.Value.Item1];
                 }
             }
 
@@ -291,9 +291,9 @@ namespace csv2map_lib
             public long[] Codes()
             {
                 var ret = new long[Lats.Count * Lons.Count];
-                foreach (var i in index)
+                foreach (var c in cell)
                 {
-                    ret[i.Value.Item1 * Lons.Count + i.Value.Item2] = i.Key;
+                    ret[c.Value] = c.Key;
                 }
                 return ret;
             }
@@ -304,8 +304,7 @@ namespace csv2map_lib
                 var ret = new double[Lats.Count * Lons.Count];
                 foreach (var m in meshs)
                 {
-                    var i = index[m.MeshCode];
-                    ret[i.Item1 * Lons.Count + i.Item2] = value(m);
+                    ret[cell[m.MeshCode]] = value(m);
                 }
                 return ret;
             }
