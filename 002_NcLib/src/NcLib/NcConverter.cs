@@ -79,14 +79,24 @@ namespace NcLib
 		}
 
 
+		// check_err for the calls below: names this class's function and, when given, the name it used.
+		private unsafe void check_err(int stat, string func, string msg)
+		{
+			fixed (byte* file = enc.GetBytes("NcLib.cpp\0"), fn = enc.GetBytes("NcLib::NcConverter::" + func + "\0")) {
+				if (msg == null)
+					check_err(stat, (sbyte*)file, (sbyte*)fn, 0);
+				else
+					check_err(stat, (sbyte*)file, (sbyte*)fn, 0, msg);
+			}
+		}
+
 		// open netCDF file for reading (nc_open). sets ncid and ncpath.
 		public unsafe void Open(string path)
 		{
 			int id;
 			var p8 = ToUtf8(path);
 			try {
-				fixed (byte* file = enc.GetBytes("NcLib.cpp\0"), func = enc.GetBytes("NcLib::NcConverter::Open\0"))
-					check_err(Module1.nc_open(p8, 0, &id), (sbyte*)file, (sbyte*)func, 0, path);
+				check_err(Module1.nc_open(p8, 0, &id), "Open", path);
 			}
 			finally {
 				freeif(p8);
@@ -98,8 +108,7 @@ namespace NcLib
 		// close netCDF file (nc_close).
 		public unsafe void Close()
 		{
-			fixed (byte* file = enc.GetBytes("NcLib.cpp\0"), func = enc.GetBytes("NcLib::NcConverter::Close\0"))
-				check_err(Module1.nc_close(ncid), (sbyte*)file, (sbyte*)func, 0);
+			check_err(Module1.nc_close(ncid), "Close", null);
 		}
 
 		// inquire attribute type from variable id and name (nc_inq_atttype).
@@ -108,8 +117,7 @@ namespace NcLib
 			int type;
 			var name8 = ToUtf8(name);
 			try {
-				fixed (byte* file = enc.GetBytes("NcLib.cpp\0"), func = enc.GetBytes("NcLib::NcConverter::InqVarAttType\0"))
-					check_err(Module1.nc_inq_atttype(ncid, varid, name8, &type), (sbyte*)file, (sbyte*)func, 0, name);
+				check_err(Module1.nc_inq_atttype(ncid, varid, name8, &type), "InqVarAttType", name);
 			}
 			finally {
 				freeif(name8);
@@ -124,11 +132,9 @@ namespace NcLib
 			sbyte* text = null;
 			var name8 = ToUtf8(name);
 			try {
-				fixed (byte* file = enc.GetBytes("NcLib.cpp\0"), func = enc.GetBytes("NcLib::NcConverter::GetVarAttString\0")) {
-					check_err(Module1.nc_inq_attlen(ncid, varid, name8, &len), (sbyte*)file, (sbyte*)func, 0, name);
-					text = (sbyte*)Malloc(1, (int)len + 1);
-					check_err(Module1.nc_get_att_text(ncid, varid, name8, text), (sbyte*)file, (sbyte*)func, 0, name);
-				}
+				check_err(Module1.nc_inq_attlen(ncid, varid, name8, &len), "GetVarAttString", name);
+				text = (sbyte*)Malloc(1, (int)len + 1);
+				check_err(Module1.nc_get_att_text(ncid, varid, name8, text), "GetVarAttString", name);
 				return new string(text, 0, (int)len, enc);
 			}
 			finally {
