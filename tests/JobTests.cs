@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using SinsuiTool.BuisinessLogic;
 using SinsuiTool.BuisinessLogic.Result;
 using SinsuiTool.Common;
@@ -141,6 +142,8 @@ namespace Tests
         {
             var river = Samples.River(TestUtil.NewFolder());
             var csv = Checked(river);
+            var breakPoint = Path.Combine(river, "BP001", "BREAK_POINT.CSV");
+            var names = File.ReadAllLines(breakPoint, Encoding.GetEncoding(932)).Skip(7).Select(l => l.Split(',')[0]).ToList();
 
             Assert.Empty(csv.ConvertToNetCdf());
 
@@ -150,6 +153,7 @@ namespace Tests
             Assert.Empty(nc.ConvertToCsv());
             var back = new csv2map_lib.MeshReader().ReadMaxAllData(Path.Combine(river, "BP001", "BP001_CSV", "BP001_00120.CSV"));
             Assert.Equal(new[] { 1.2, 3.5, 0.6 }, back.Select(m => m.Depth));
+            Assert.Equal(names, File.ReadAllLines(breakPoint, Encoding.GetEncoding(932)).Skip(7).Select(l => l.Split(',')[0]));
         }
     }
 }

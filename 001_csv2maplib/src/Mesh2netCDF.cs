@@ -239,7 +239,7 @@ namespace csv2map_lib
 
         private void writeNc(string cdl, string cdlPath, string ncPath)
         {
-            File.WriteAllText(cdlPath, cdl, new UTF8Encoding(false));
+            File.WriteAllText(cdlPath, cdl, Encoding.GetEncoding(932));
             if (NetCdfUtility_.Cdl2Nc(ncPath, cdlPath) != 0)
             {
                 throw new IOException("NetCDFファイルを作成できません。[" + ncPath + "]");
