@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using SinsuiTool.BuisinessLogic;
 using SinsuiTool.BuisinessLogic.Result;
 using SinsuiTool.Common;
@@ -142,8 +141,8 @@ namespace Tests
         {
             var river = Samples.River(TestUtil.NewFolder());
             var csv = Checked(river);
-            var breakPoint = Path.Combine(river, "BP001", "BREAK_POINT.CSV");
-            var names = File.ReadAllLines(breakPoint, Encoding.GetEncoding(932)).Skip(7).Select(l => l.Split(',')[0]).ToList();
+            List<string> Names() => File.ReadAllLines(Path.Combine(river, "BP001", "BREAK_POINT.CSV"), Samples.Sjis).Skip(7).Select(l => l.Split(',')[0]).ToList();
+            var names = Names();
 
             Assert.Empty(csv.ConvertToNetCdf());
 
@@ -153,7 +152,7 @@ namespace Tests
             Assert.Empty(nc.ConvertToCsv());
             var back = new csv2map_lib.MeshReader().ReadMaxAllData(Path.Combine(river, "BP001", "BP001_CSV", "BP001_00120.CSV"));
             Assert.Equal(new[] { 1.2, 3.5, 0.6 }, back.Select(m => m.Depth));
-            Assert.Equal(names, File.ReadAllLines(breakPoint, Encoding.GetEncoding(932)).Skip(7).Select(l => l.Split(',')[0]));
+            Assert.Equal(names, Names());
         }
     }
 }
