@@ -147,6 +147,10 @@ namespace Tests
             Assert.Equal(0, kml.ConvertKML(contour, Path.Combine(dir, "k", "c"), depth, 500));
             Assert.Contains("<href>c.png</href>", File.ReadAllText(Path.Combine(dir, "k", "c.kml")));
             Assert.True(new FileInfo(Path.Combine(dir, "k", "c.png")).Length > 0);
+            // a bare output name is written in the working folder
+            var bare = "c_" + Guid.NewGuid().ToString("N");
+            Assert.Equal(0, kml.ConvertKML(contour, bare, depth, 500));
+            Assert.True(File.Exists(bare + ".png") && File.Exists(bare + ".kml"));
         }
 
         [Fact]
@@ -171,6 +175,31 @@ namespace Tests
             var c = new Contour2Shape();
             c.ConvertShape(contour, Path.Combine(dir, "bad"));
             Assert.Equal(new[] { (3, 2), (4, 0) }, c.getContoreReadError.Select(e => (e.ErrorLine, e.ErrorColumn)));
+
+            // a blank row in a mesh block and a short row in MAXALL.CSV are column-count errors; the
+            // river runs keep every folder's errors; a legend of bad rows gives its line errors
+            var river = Samples.River(TestUtil.NewFolder());
+            Samples.BreakPoint(river, "BP002");
+            Samples.Metadata(river, "BP001", "BP002");
+            Samples.Write(Path.Combine(river, "BP001", "BP001_CSV", "BP001_00060.CSV"), "浸水メッシュ数", "2", Samples.MeshHeader, Samples.Rows60[0], "", Samples.Rows60[1]);
+            var maxCsv = Path.Combine(river, "MAXALL", "MAXALL_CSV", "MAXALL.CSV");
+            Samples.Write(maxCsv, "浸水メッシュ数", "2", Samples.MeshHeader, Samples.RowsMax[0], "1,2", Samples.RowsMax[1]);
+            Samples.Write(depth, "a,b,c,d,e", "1,2,3");
+            bool Short(CsvReadError e, string file) => e.ErrorFile.EndsWith(file) && e.ErrorLine == 5 && e.ErrorMessage == "要素数が異なります。";
+            var dxf = new Mesh2DXF();
+            Assert.Equal(0, dxf.ConvertDXF(river, speed, depth));
+            Assert.Contains(dxf.getMeshReadError, e => Short(e, "BP001_00060.CSV"));
+            Assert.Contains(dxf.getMeshReadError, e => Short(e, "MAXALL.CSV"));
+            Assert.Equal(new[] { 1, 2 }, dxf.getDepthColorReadError.Select(e => e.ErrorLine));
+            var kml = new Mesh2KML();
+            Assert.Equal(0, kml.ConvertKML(river, speed, depth, 500));
+            Assert.Contains(kml.getMeshReadError, e => Short(e, "BP001_00060.CSV"));
+            Assert.Contains(kml.getMeshReadError, e => Short(e, "MAXALL.CSV"));
+            var shape = new Mesh2Shape();
+            Assert.Equal(0, shape.ConvertShape(river + Path.DirectorySeparatorChar, speed, depth));
+            Assert.Contains(shape.getMeshReadError, e => Short(e, "BP001_00060.CSV"));
+            Assert.Equal(0, shape.ConvertShape(maxCsv, Path.Combine(river, "MAXALL"), speed, depth));
+            Assert.True(Short(Assert.Single(shape.getMeshReadError), "MAXALL.CSV"));
         }
 
         [Fact]

@@ -96,9 +96,11 @@ namespace csv2map_lib
                 {
                     cbList[i].ToRange = cbList[i + 1].FromRange;
                 }
-                // If no valid row was read the list is empty and Last() throws
-                // InvalidOperationException.
-                cbList.Last().ToRange = double.MaxValue;
+                // If no valid row was read the list is empty and only the line errors are left.
+                if (cbList.Count > 0)
+                {
+                    cbList.Last().ToRange = double.MaxValue;
+                }
 				sr.Close();
 			}
 			catch (Exception e)

@@ -71,10 +71,10 @@ namespace csv2map_lib
         /// <returns>0 正常終了</returns>
         private int contourDXFWirte(StreamWriter sw, List<PolyLine> plList,ColorReader colorReader)
         {
-            // The maximums start at 0 and the minimums at MaxValue. With no points the minimums
-            // stay at MaxValue, and negative coordinates never raise the maximums above 0.
-            double lat2 = 0,
-                   long2 = 0;
+            // The maximums start at MinValue and the minimums at MaxValue. With no points they
+            // stay there.
+            double lat2 = double.MinValue,
+                   long2 = double.MinValue;
             double lat1 = double.MaxValue,
                    long1 = double.MaxValue;
 

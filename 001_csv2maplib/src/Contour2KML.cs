@@ -76,7 +76,7 @@ namespace csv2map_lib
 
             try
             {
-                string dir = Path.GetDirectoryName(outFile);
+                string dir = Path.GetDirectoryName(Path.GetFullPath(outFile));
 
                 try
                 {
@@ -169,6 +169,7 @@ namespace csv2map_lib
                         }
 
                         g.DrawLines(pen, points);
+                        pen.Dispose();
                     }
                 }
 

@@ -51,7 +51,12 @@ namespace csv2map_lib
                     }
                 }
 
-                shapefileWriter.shpHedderWrite();
+                if (-1 == shapefileWriter.shpHedderWrite())
+                {
+                    shapefileWriter.ShapeFileClose();
+                    getWriteError = shapefileWriter.ErrorMessage;
+                    return -1;
+                }
 
                 if (-1 == shapefileWriter.shxDataWrite())
                 {
@@ -60,7 +65,12 @@ namespace csv2map_lib
                     return -1;
                 }
 
-                shapefileWriter.shxHedderWrite();
+                if (-1 == shapefileWriter.shxHedderWrite())
+                {
+                    shapefileWriter.ShapeFileClose();
+                    getWriteError = shapefileWriter.ErrorMessage;
+                    return -1;
+                }
 
                 dbfSetting dbfsetting = new dbfSetting();
                 dbfsetting.LastUpdate = DateTime.Now;

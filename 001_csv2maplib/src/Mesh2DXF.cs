@@ -145,12 +145,16 @@ namespace csv2map_lib
                 {
                     return -1;
                 }
+                mr.getError.AddRange(getMeshReadError);
             }
             // 最大浸水深ファイル出力
             if (-1 == ConvertDXF(Path.Combine(meshdir, "MAXALL"), "MAXALL", "", speedcolorfilename, depthcontourcolorfilename))
             {
                 return -1;
             }
+            // The metadata, folder and MAXALL read errors are all kept.
+            mr.getError.AddRange(getMeshReadError);
+            getMeshReadError = mr.getError;
             return 0;
         }
 

@@ -71,6 +71,7 @@ namespace csv2map_lib
                 {
                     return -1;
                 }
+                mr.getError.AddRange(getMeshReadError);
             }
             // 最大浸水深ファイル出力
             string maxAllFolderPath = Path.Combine(meshdir, "MAXALL");
@@ -78,9 +79,10 @@ namespace csv2map_lib
             {
                 return -1;
             }
+            mr.getError.AddRange(getMeshReadError);
 
-            // This only holds errors from the metadata reader. Each sub-method overwrites the
-            // property with its own reader's errors, so the final value comes from this instance.
+            // Each sub-method overwrites the property with its own reader's errors, so they are
+            // gathered after the metadata reader's errors.
             getMeshReadError = mr.getError;
             return 0;
         }
@@ -326,6 +328,7 @@ namespace csv2map_lib
                         ip++;
                     }
                     g.FillPolygon(sb, ppt);
+                    sb.Dispose();
                 }
                 // png追い出し
                 try

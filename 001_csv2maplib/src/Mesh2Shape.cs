@@ -234,12 +234,14 @@ namespace csv2map_lib {
       // 取得データの件数分、データ取得
       foreach (MeshReader.FolderDescription folder in metadata.Folders) {
         // Each folder goes through the breach-point overload. That overload re-reads both colour
-        // files and overwrites the error properties, so after this loop they reflect the last
-        // folder only. The first failure stops the whole batch.
+        // files and overwrites the error properties, so each folder's read errors are gathered
+        // here. The first failure stops the whole batch.
         if (-1 == this.ConvertShape( meshdir + folder.DirName, folder.DirName, folder.Description, speedcolorfilename, depthcontourcolorfilename)) {
           return -1;
         }
+        reader.getError.AddRange(this.getMeshReadError);
       }
+      this.getMeshReadError = reader.getError;
       return 0;
     }
   }

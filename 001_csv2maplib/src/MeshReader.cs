@@ -393,10 +393,12 @@ namespace csv2map_lib
                         readMode = 0;
                         break;
                     case 2:
+                        // 要素数エラーはスキップ
+                        if (readdata.Length < 12) { addError(breakpointtimefilename, line, 0, readText, 100); break; }
                         // The mesh is added before parsing, so a row with unparsable values still
                         // appears in the list with zeros in the failed fields.
                         res.MeshDataList.Add(new MeshData());
-                        if (!long.TryParse(readdata[0], out res.MeshDataList.Last().MeshCode)) { addError(breakpointtimefilename, line, 2, readdata[0], 211); }
+                        if (!long.TryParse(readdata[0], out res.MeshDataList.Last().MeshCode)) { addError(breakpointtimefilename, line, 1, readdata[0], 211); }
                         if (!double.TryParse(readdata[1], out res.MeshDataList.Last().Elevation)) { addError(breakpointtimefilename, line, 2, readdata[1], 210); }
                         if (!double.TryParse(readdata[2], out res.MeshDataList.Last().Depth)) { addError(breakpointtimefilename, line, 3, readdata[2], 210); }
                         if (!double.TryParse(readdata[3], out res.MeshDataList.Last().Speed)) { addError(breakpointtimefilename, line, 4, readdata[3], 210); }
@@ -434,6 +436,7 @@ namespace csv2map_lib
                                 #region
                                 // Header mismatches are reported but readMode still switches to 2,
                                 // so the following rows are read as mesh data regardless.
+                                if (readdata.Length < 12) { addError(breakpointtimefilename, line, 0, readText, 100); break; }
                                 if (readdata[1] != "標高") { addError(breakpointtimefilename, line, 0, readdata[1], 200); }
                                 if (readdata[2] != "浸水深") { addError(breakpointtimefilename, line, 1, readdata[2], 200); }
                                 if (readdata[3] != "流速") { addError(breakpointtimefilename, line, 2, readdata[3], 200); }
@@ -503,8 +506,10 @@ namespace csv2map_lib
                         readMode = 0;
                         break;
                     case 2:
+                        // 要素数エラーはスキップ
+                        if (readdata.Length < 12) { addError(filePath, line, 0, lineStr, 100); break; }
                         res.Add(new MeshData());
-                        if (!long.TryParse(readdata[0], out res.Last().MeshCode)) { addError(filePath, line, 2, readdata[0], 211); }
+                        if (!long.TryParse(readdata[0], out res.Last().MeshCode)) { addError(filePath, line, 1, readdata[0], 211); }
                         if (!double.TryParse(readdata[1], out res.Last().Elevation)) { addError(filePath, line, 2, readdata[1], 210); }
                         if (!double.TryParse(readdata[2], out res.Last().Depth)) { addError(filePath, line, 3, readdata[2], 210); }
                         if (!double.TryParse(readdata[3], out res.Last().Speed)) { addError(filePath, line, 4, readdata[3], 210); }
@@ -537,6 +542,7 @@ namespace csv2map_lib
                                 break;
                             case "メッシュコード":
                                 #region
+                                if (readdata.Length < 12) { addError(filePath, line, 0, lineStr, 100); break; }
                                 if (readdata[1] != "標高") { addError(filePath, line, 0, readdata[1], 200); }
                                 if (readdata[2] != "浸水深") { addError(filePath, line, 1, readdata[2], 200); }
                                 if (readdata[3] != "流速") { addError(filePath, line, 2, readdata[3], 200); }

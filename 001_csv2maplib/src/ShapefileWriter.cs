@@ -48,6 +48,9 @@ namespace csv2map_lib
             // Both header values are written into every header produced by HedderWrite.
             shphed.FileCode = 9994;
             shphed.Version = 1000;
+            // The overall extent starts empty and is widened by every point written.
+            shphed.Xmin = shphed.Ymin = double.MaxValue;
+            shphed.Xmax = shphed.Ymax = double.MinValue;
             recordno = 1;
         }
 
@@ -186,50 +189,50 @@ namespace csv2map_lib
             shpPolyLine pl = new shpPolyLine();
 
             pl.RecordNo = recordno;
+            // The bounds start empty, so the first point always replaces them.
+            pl.Xmin = pl.Ymin = double.MaxValue;
+            pl.Xmax = pl.Ymax = double.MinValue;
 
             foreach (var pnt in spl.Points)
             {
-                // A bound that is still 0 counts as unset, so the first point always replaces it.
-                // A coordinate that really is 0 is replaced by later points, so a box such as 0..5
-                // is widened or narrowed from the next coordinate onward.
-                if (pnt.X < pl.Xmin || pl.Xmin==0)
+                if (pnt.X < pl.Xmin)
                 {
                     pl.Xmin = pnt.X;
                 }
 
-                if (pl.Xmax < pnt.X || pl.Xmax == 0)
+                if (pl.Xmax < pnt.X)
                 {
                     pl.Xmax = pnt.X;
                 }
 
-                if (pnt.Y < pl.Ymin || pl.Ymin == 0)
+                if (pnt.Y < pl.Ymin)
                 {
                     pl.Ymin = pnt.Y;
                 }
 
-                if (pl.Ymax < pnt.Y || pl.Ymax == 0)
+                if (pl.Ymax < pnt.Y)
                 {
                     pl.Ymax = pnt.Y;
                 }
 
                 // The overall extent in the file header is widened by every point of every record,
                 // in the same pass.
-                if (pnt.X < shphed.Xmin || shphed.Xmin == 0)
+                if (pnt.X < shphed.Xmin)
                 {
                     shphed.Xmin = pnt.X;
                 }
 
-                if (shphed.Xmax < pnt.X || shphed.Xmax == 0)
+                if (shphed.Xmax < pnt.X)
                 {
                     shphed.Xmax = pnt.X;
                 }
 
-                if (pnt.Y < shphed.Ymin || shphed.Ymin == 0)
+                if (pnt.Y < shphed.Ymin)
                 {
                     shphed.Ymin = pnt.Y;
                 }
 
-                if (shphed.Ymax < pnt.Y || shphed.Ymax == 0)
+                if (shphed.Ymax < pnt.Y)
                 {
                     shphed.Ymax = pnt.Y;
                 }
@@ -363,45 +366,47 @@ namespace csv2map_lib
             shpPolyGon pg = new shpPolyGon();
 
             pg.RecordNo = recordno;
+            pg.Xmin = pg.Ymin = double.MaxValue;
+            pg.Xmax = pg.Ymax = double.MinValue;
 
             foreach (var pnt in spg.Points)
             {
-                if (pnt.X < pg.Xmin || pg.Xmin == 0)
+                if (pnt.X < pg.Xmin)
                 {
                     pg.Xmin = pnt.X;
                 }
 
-                if (pg.Xmax < pnt.X || pg.Xmax == 0)
+                if (pg.Xmax < pnt.X)
                 {
                     pg.Xmax = pnt.X;
                 }
 
-                if (pnt.Y < pg.Ymin || pg.Ymin == 0)
+                if (pnt.Y < pg.Ymin)
                 {
                     pg.Ymin = pnt.Y;
                 }
 
-                if (pg.Ymax < pnt.Y || pg.Ymax == 0)
+                if (pg.Ymax < pnt.Y)
                 {
                     pg.Ymax = pnt.Y;
                 }
 
-                if (pnt.X < shphed.Xmin || shphed.Xmin == 0)
+                if (pnt.X < shphed.Xmin)
                 {
                     shphed.Xmin = pnt.X;
                 }
 
-                if (shphed.Xmax < pnt.X || shphed.Xmax == 0)
+                if (shphed.Xmax < pnt.X)
                 {
                     shphed.Xmax = pnt.X;
                 }
 
-                if (pnt.Y < shphed.Ymin || shphed.Ymin == 0)
+                if (pnt.Y < shphed.Ymin)
                 {
                     shphed.Ymin = pnt.Y;
                 }
 
-                if (shphed.Ymax < pnt.Y || shphed.Ymax == 0)
+                if (shphed.Ymax < pnt.Y)
                 {
                     shphed.Ymax = pnt.Y;
                 }
