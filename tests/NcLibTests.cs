@@ -42,6 +42,12 @@ namespace Tests
             Assert.Contains("_DeflateLevel = 9", TestUtil.Run("ncdump", $"-hs \"{path}\""));
             Assert.Contains("v = 10, 20, 30 ;", TestUtil.Run("ncdump", $"\"{path}\""));
             Assert.Equal(new[] { path }, Directory.GetFiles(Path.GetDirectoryName(path), "*.nc"));
+
+            // a tool that exits nonzero without a message is a failure, and the file is kept
+            nc.NcCopyPath = "false";
+            Assert.Throws<NcException>(() => nc.Compress());
+            Assert.Contains("v = 10, 20, 30 ;", TestUtil.Run("ncdump", $"\"{path}\""));
+            Assert.Equal(new[] { path }, Directory.GetFiles(Path.GetDirectoryName(path), "*.nc"));
         }
 
         [Fact]

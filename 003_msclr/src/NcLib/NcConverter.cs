@@ -118,14 +118,14 @@ namespace NcLib
                 p.StartInfo.CreateNoWindow = true;
                 p.StartInfo.Arguments = arguments;
                 p.Start();
-                // Waits for exit before reading stderr; output that fills the pipe buffer can
-                // block the child before it exits.
+                // stdout is drained in the background and stderr is read before the wait, so a
+                // full pipe cannot block the child.
+                p.BeginOutputReadLine();
+                string result = p.StandardError.ReadToEnd();
                 p.WaitForExit();
                 int code = p.ExitCode;
-                string result = p.StandardError.ReadToEnd();
-                // Any text on stderr counts as failure, even when the exit code is zero; stdout is
-                // redirected but never read.
-                if (!string.IsNullOrEmpty(result))
+                // A nonzero exit code or any text on stderr counts as failure.
+                if (code != 0 || !string.IsNullOrEmpty(result))
                 {
                     NcException e = new NcException();
                     e.Result = NcException.NcCode.MANAGE_ERR;
@@ -197,7 +197,17 @@ namespace NcLib
                 // e.g. ${NcCopyPath} -${DeflationLevel} ""${tmppath}"" ""${ncpath}""
                 string args = string.Format("-{0} \"{1}\" \"{2}\"", DeflationLevel, tmppath, ncpath);
                 string cmd = string.Format("{0} {1}", NcCopyPath, args);
-                this.Execute(NcCopyPath, args, cmd);
+                try
+                {
+                    this.Execute(NcCopyPath, args, cmd);
+                }
+                catch
+                {
+                    // 失敗時は圧縮用一時ファイルを出力ファイルへ戻す
+                    System.IO.File.Delete(ncpath);
+                    System.IO.File.Move(tmppath, ncpath);
+                    throw;
+                }
             }
             finally
             {
