@@ -37,12 +37,18 @@ namespace Tests
             Assert.Contains("x = 3 ;", text);
             Assert.Contains(":title = \"sample\" ;", text);
             Assert.Contains("v = 10, 20, 30 ;", text);
+            // a bare output name is written in the working folder
+            var bare = "back_" + System.Guid.NewGuid().ToString("N") + ".cdl";
+            Assert.Equal(0, NetCdfUtility_.Nc2Cdl(ncPath, bare));
+            Assert.Contains("v = 10, 20, 30 ;", File.ReadAllText(bare));
         }
 
         [Fact]
         public void GetNetCdfHeader_ReadsDimensionsAttributesAndVariables()
         {
-            var dir = TestUtil.NewFolder();
+            // a relative path with a folder part
+            var dir = "header_" + System.Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(dir);
             var ncPath = TestUtil.Ncgen(dir, "small", TestUtil.SmallCdl);
 
             var cdl = NetCdfUtility_.GetNetCdfHeader(ncPath);
@@ -55,6 +61,7 @@ namespace Tests
             var v = cdl.GetVariableByName("V");
             Assert.Equal(NetCdfLib.Entity.VariableType.TInt, v.Type);
             Assert.Equal("x", v.Dimensions.Single().Name);
+            Assert.Empty(cdl.GetVariableByName("S").Dimensions);
             Assert.Equal(new[] { "small.nc" }, Directory.GetFiles(dir, "*.nc").Select(Path.GetFileName));
         }
 

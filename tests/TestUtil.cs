@@ -56,6 +56,7 @@ dimensions:
 variables:
 	int v(x) ;
 		v:units = ""m"" ;
+	double s ;
 
 // global attributes:
 		:title = ""sample"" ;
@@ -63,6 +64,7 @@ variables:
 data:
 
  v = 10, 20, 30 ;
+ s = 3.5 ;
 }
 ";
     }

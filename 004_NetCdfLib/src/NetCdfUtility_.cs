@@ -32,6 +32,8 @@ namespace NetCdfLib
 		public static Cdl GetNetCdfHeader( string ncFilePath )
 		{
 			var cdl = new Cdl();
+			// A relative path is resolved before the working directory is switched below.
+			ncFilePath = Path.GetFullPath( ncFilePath );
 
 			// The NcML file sits beside the input and is removed in the outer finally even when
 			// parsing throws, unless the directory holds an "exclude" marker file.
@@ -233,12 +235,11 @@ namespace NetCdfLib
 			var shapeAttr = xelem.Attribute( "shape" );
 			if( shapeAttr == null )
 			{
-				LogWriter( string.Format( "shape doesn't exist. {0}", xelem ) );
-				return null;
+				// A scalar variable has no shape and no dimensions.
+				return new CdlVariable( type.Value, name ){ Dimensions = dims.ToArray() };
 			}
-			// Splitting an empty shape yields one empty name, so a scalar variable with shape=""
-			// matches no dimension and is dropped.
-			var shape = shapeAttr.Value.Split( ' ' );
+			// An empty shape is a scalar too, so empty names are dropped.
+			var shape = shapeAttr.Value.Split( new[]{ ' ' }, StringSplitOptions.RemoveEmptyEntries );
 			foreach( var dim in shape )
 			{
 				// SingleOrDefault throws if two dimensions share a name.
@@ -276,7 +277,7 @@ namespace NetCdfLib
 		/// </summary>
 		public static int Nc2Cdl( string ncFilePath, string cdlFilePath )
 		{
-			var directory = Path.GetDirectoryName( cdlFilePath );
+			var directory = Path.GetDirectoryName( Path.GetFullPath( cdlFilePath ) );
 			if( !Directory.Exists( directory ) )
 			{
 				Directory.CreateDirectory( directory );

@@ -171,7 +171,7 @@ namespace NetCdfLib.Entity
 			{
 				return;
 			}
-			this.WriteAttribute( writer, attributeName, string.Format( "\"{0}\"", value ) );
+			this.WriteAttribute( writer, attributeName, string.Format( "\"{0}\"", value.Replace( "\\", "\\\\" ).Replace( "\"", "\\\"" ).Replace( "\n", "\\n" ) ) );
 		}
 
 		protected void WriteDouble( StreamWriter writer, string attributeName, double? value )
