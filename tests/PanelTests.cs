@@ -6,6 +6,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using ExtendTreeView.Folder;
 using SinsuiTool.BuisinessLogic;
+using SinsuiTool.BuisinessLogic.Entities;
+using SinsuiTool.BuisinessLogic.Entities.Contour;
+using SinsuiTool.Config;
+using SinsuiTool.Graphic;
 using SinsuiTool.Common;
 using SinsuiTool.View;
 using SinsuiTool.View.Control;
@@ -109,6 +113,13 @@ namespace Tests
 
                 Assert.Equal(Samples.MeshLines(Samples.Rows60), File.ReadAllLines(mesh, Samples.Sjis));
                 Assert.True(panel.Check(Manager(river)));
+
+                // the reported line is the last line of a file without a final newline
+                File.WriteAllText(mesh, string.Join("\r\n", Samples.MeshLines(Samples.Rows60[0], bad)), Samples.Sjis);
+                Assert.False(panel.Check(Manager(river)));
+                list.Items.Cast<ListViewItem>().First(i => i.SubItems[0].Text == "NG").Selected = true;
+                typeof(ucFormatCheck).GetMethod("lstReport_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { list, EventArgs.Empty });
+                Assert.Equal(bad, editor.SelectedText);
             }
         }
 
@@ -149,6 +160,22 @@ namespace Tests
                 viewer.View(maxall.SelInfo, maxall);
                 Assert.True(Find<RadioButton>(viewer, "rdoMaxAllMesh").Checked);
                 Assert.True(Colours(picture.Image).Count > 1);
+            }
+        }
+
+        [Fact]
+        public void ContourDrawer_FitsTheBoxAndDrawsAValueBelowTheLegend()
+        {
+            // a range a little wider than tall in a wide box; a contour below the only threshold
+            var ll = new CoordinateEntity { Lon = 139.0, Lat = 35.0 };
+            var ru = new CoordinateEntity { Lon = 139.11, Lat = 35.1 };
+            var group = new ContourGroupEntity { GroupValue = 0.3 };
+            group.Items.Add(new ContourItemEntity(0.3, ll));
+            group.Items.Add(new ContourItemEntity(0.3, ru));
+            var legends = new System.Collections.Generic.List<Legend> { new Legend(255, 0, 0, 255, 0.5) };
+            using (var image = new ContourDrawer(ll, ru, new System.Drawing.Size(1000, 400), legends, new System.Collections.Generic.List<ContourGroupEntity> { group }).GetImage())
+            {
+                Assert.True(image.Width <= 1000 && image.Height <= 400, $"{image.Width}x{image.Height}");
             }
         }
 

@@ -25,7 +25,7 @@ namespace SinsuiTool.Common
         /// <summary>
         /// 整数の数値書式
         /// </summary>
-        public const string IntNumberFormat = @"^-?[0-9]*$";
+        public const string IntNumberFormat = @"^-?[0-9]+$";
 
         /// <summary>
         /// 小数の数値書式

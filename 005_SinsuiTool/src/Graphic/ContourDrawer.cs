@@ -44,8 +44,9 @@ namespace SinsuiTool.Graphic
 
                     // Takes the last legend whose threshold is at or below the value, so legends
                     // must be sorted ascending. A value equal to a threshold takes that band, for
-                    // example 0.5 takes the 0.5 colour.
-                    var rgb = legends.LastOrDefault(p => contourValue >= p.Value).LegendColor;
+                    // example 0.5 takes the 0.5 colour. A value below every threshold is
+                    // transparent.
+                    var rgb = legends.LastOrDefault(p => contourValue >= p.Value)?.LegendColor ?? Color.Transparent;
 
                     using (Pen p = new Pen(rgb))
                     {

@@ -65,10 +65,10 @@ namespace SinsuiTool.Graphic
             double pixPerDeg_Lat = latRng / PictureBoxSize.Width;
             double pixPerDeg_Lon = lonRng / PictureBoxSize.Height;
             
-            // The larger span decides the scale so that the image fills the box on that axis. For
-            // example, spans of 0.2 by 0.1 degrees in an 800x600 box give 0.00025 degrees per
-            // pixel and an 800x400 image.
-            if (lonRng < latRng) //緯度経度の範囲で大きい方（＝横長）に合わせて、pictureboxの限界いっぱいになる1度あたりのピクセルを求める
+            // The larger degrees per pixel decides the scale so that the image fits the box on both
+            // axes. For example, spans of 0.2 by 0.1 degrees in an 800x600 box give 0.00025
+            // degrees per pixel and an 800x400 image.
+            if (pixPerDeg_Lon < pixPerDeg_Lat) //緯度経度の範囲で大きい方（＝横長）に合わせて、pictureboxの限界いっぱいになる1度あたりのピクセルを求める
             {
                 this.pixcelPerDegree = pixPerDeg_Lat;
             }

@@ -75,7 +75,7 @@ namespace SinsuiTool.Graphic
 
                     // The comparison is strict here, unlike the contour drawer. A depth of exactly
                     // 0.5 with the default legend therefore takes the 0 band, not the 0.5 band.
-                    using (SolidBrush sb = new SolidBrush(legends.LastOrDefault(p => value > p.Value).LegendColor))
+                    using (SolidBrush sb = new SolidBrush(legends.LastOrDefault(p => value > p.Value)?.LegendColor ?? Color.Transparent))
                     {
                         //メッシュを塗る
                         PointF left = convCoord2Point(mesh.P1Coordinate);

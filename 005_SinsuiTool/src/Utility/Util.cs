@@ -83,7 +83,7 @@ namespace SinsuiTool.Utility
                         filePath, FileMode.Open, FileAccess.Write, FileShare.None))
                     { }
                 }
-                catch (IOException ex)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     LogWriter.Log.Write(LogLevel.Error, $"file is locked. [{filePath}]", ex);
                     return false;

@@ -266,6 +266,7 @@ namespace SinsuiTool.View
     private void ShowErrorMessage(string msg, Exception ex)
     {
       Console.WriteLine(msg + " " + ex.ToString());
+      MessageBox.Show(msg, "浸水想定区域図電子化ツール", MessageBoxButtons.OK, MessageBoxIcon.Error);
     }
 
     private void SetFolder(string folder)

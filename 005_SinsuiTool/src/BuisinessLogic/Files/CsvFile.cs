@@ -178,7 +178,7 @@ namespace SinsuiTool.BuisinessLogic.Files
         /// <returns></returns>
         protected static string GetColumn(string line, int colNo, char delimiter)
         {
-            var cols = GetColumns(line);
+            var cols = line.Split(delimiter).Select(col => col.Trim()).ToArray();
             // Null means the column is absent, while an empty string means it is present but
             // blank. Callers treat the two differently.
             if (cols.Length < colNo + 1)

@@ -170,14 +170,12 @@ namespace SinsuiTool.BuisinessLogic.Files
                 // needs, which is reported separately from a bad value.
                 var bpColStr = GetColumn(line, LineData.Col.BreakpointNo.ColumnNo, CsvFile.Delimiter);
 
-                // The error reports LineData.LineInfo.LineNo (always 1), not i, so the line shown
-                // is the data text but the line number is fixed.
                 if (bpColStr == null)
                 {
                     // 破堤点No列がありません。
                     throw new SinsuiToolException()
                     {
-                        ErrorMessage = CreateErrorMessage(LineData.LineInfo.LineNo, line, Msg.DataFileColNotExist, path)
+                        ErrorMessage = CreateErrorMessage(i, line, Msg.DataFileColNotExist, path)
                     };
                 }
 
@@ -188,7 +186,7 @@ namespace SinsuiTool.BuisinessLogic.Files
                     // 破堤点Noが不正です。
                     throw new SinsuiToolException()
                     {
-                        ErrorMessage = CreateErrorMessage(LineData.LineInfo.LineNo, line, Msg.DataError, path)
+                        ErrorMessage = CreateErrorMessage(i, line, Msg.DataError, path)
                     };
                 }
 

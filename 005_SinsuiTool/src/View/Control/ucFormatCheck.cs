@@ -288,11 +288,10 @@ namespace SinsuiTool.View.Control
         /// <param name="lineNo">行番号（0オリジン）</param>
         private void MoveToLine(int lineNo)
         {
-            // Finds the start and length of line lineNo (0-based) without its '\n'. For "ab\ncd\n"
-            // and lineNo 1: pos becomes 2 and length 2, so "cd" at index 3 is selected after one
-            // more step below.
+            // Finds the start and length of line lineNo (0-based) without its '\n'. For "ab\ncd"
+            // and lineNo 1: pos becomes 3 and length 2, so "cd" is selected.
             int line = 0;
-            int pos = -1;
+            int pos = 0;
             int length = 0;
             foreach (var c in this.txtEditor.Text.ToCharArray())
             {
@@ -306,10 +305,9 @@ namespace SinsuiTool.View.Control
                 {
                     length++;
                 }
-                else
+                else if (line < lineNo)
                 {
-                    // Advances only for characters before the target line; the first '\n' after
-                    // the line also reaches here.
+                    // Advances only for characters before the target line.
                     pos++;
                 }
 

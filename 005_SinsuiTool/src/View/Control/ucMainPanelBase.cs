@@ -74,8 +74,8 @@ namespace SinsuiTool.View.Control
         /// <param name="ex">例外</param>
         protected void ShowErrorMessage(string msg, Exception ex)
         {
-            // Only written to the console; no dialog is shown to the user.
             Console.WriteLine(msg + " " + ex.ToString());
+            MessageBox.Show(msg, "浸水想定区域図電子化ツール", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace SinsuiTool.View.Control
             this.SetText(this.txtReport, report);
             // The caret is moved to the end of the text so that ScrollToCaret shows the newest
             // lines.
-            this.SelectText(this.txtReport, this.txtReport.Text.Length, 0); //カーソルを末尾に移動
+            this.SelectText(this.txtReport, report.Length, 0); //カーソルを末尾に移動
             this.ScrollToCaret(this.txtReport);
             // Pumps messages so the text appears during long synchronous work. This also lets
             // other UI events run before the work returns.

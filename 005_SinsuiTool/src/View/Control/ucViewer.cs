@@ -251,7 +251,7 @@ namespace SinsuiTool.View.Control
             this.SetBreakPointInfo(bp.BreakpointCoordinate, bp.SymbolMarkNo);
 
             // 表示対象データ取得
-            var target = bp.FloodDatas.Single(f => f.FileName == file);
+            var target = bp.FloodDatas.Single(f => Path.GetFileName(f.FileName) == file);
 
             this.SetFileInfo(target.Name, target.LayerName);
 
@@ -354,7 +354,7 @@ namespace SinsuiTool.View.Control
             // entity for the local view.
             this.GetCanvasCoordinate(this.manager.Meta, this.manager.GetEntity<BreakPointEntity>(), out leftLower, out rightUpper);
 
-            if (this.IsMeshMode(ViewMode.BpMesh))
+            if (this.IsMeshMode(this.currentView))
             {
                 if (this.meshsDrawer == null)
                 {
