@@ -11,7 +11,7 @@ namespace NcLib
 		private unsafe int* NamesToIds(string[] names, Dictionary<string, int> ids)
 		{
 			// Allocates 4 bytes per name for one native int id each, in the order of names; a name
-			// missing from ids throws from GetId and the block is not freed.
+			// missing from ids throws from GetId after the block is freed.
 			var size = 4 * names.Length;
 			var ptr = (int*)Module1.malloc((uint)size);
 			if (ptr == null) {
@@ -25,8 +25,16 @@ namespace NcLib
 			}
 
 			int i = 0;
-			foreach (string n in names)
-				ptr[i++] = GetId(n, ids);
+			try
+			{
+				foreach (string n in names)
+					ptr[i++] = GetId(n, ids);
+			}
+			catch
+			{
+				Module1.free(ptr);
+				throw;
+			}
 
 			return ptr;
 		}
