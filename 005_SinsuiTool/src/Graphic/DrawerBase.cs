@@ -68,7 +68,7 @@ namespace SinsuiTool.Graphic
             // The larger degrees per pixel decides the scale so that the image fits the box on both
             // axes. For example, spans of 0.2 by 0.1 degrees in an 800x600 box give 0.00025
             // degrees per pixel and an 800x400 image.
-            if (pixPerDeg_Lon < pixPerDeg_Lat) //緯度経度の範囲で大きい方（＝横長）に合わせて、pictureboxの限界いっぱいになる1度あたりのピクセルを求める
+            if (pixPerDeg_Lon < pixPerDeg_Lat) //1ピクセルあたりの度数が大きい方に合わせて、pictureboxに収まる1度あたりのピクセルを求める
             {
                 this.pixcelPerDegree = pixPerDeg_Lat;
             }
