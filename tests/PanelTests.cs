@@ -99,10 +99,15 @@ namespace Tests
                 Assert.False(panel.Check(Manager(river)));
 
                 var list = Find<ListView>(panel, "lstReport");
-                var row = list.Items.Cast<ListViewItem>().First(i => i.SubItems[0].Text == "NG");
+                ListViewItem NgRow() => list.Items.Cast<ListViewItem>().First(i => i.SubItems[0].Text == "NG");
+                void Open(ListViewItem r)
+                {
+                    r.Selected = true;
+                    typeof(ucFormatCheck).GetMethod("lstReport_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { list, EventArgs.Empty });
+                }
+                var row = NgRow();
                 Assert.Equal(new[] { mesh, "5", "3" }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(2).Select(s => s.Text));
-                row.Selected = true;
-                typeof(ucFormatCheck).GetMethod("lstReport_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { list, EventArgs.Empty });
+                Open(row);
 
                 var editor = Find<TextBoxBase>(panel, "txtEditor");
                 Assert.Equal(mesh, Find<TextBox>(panel, "txtEditorPath").Text);
@@ -117,8 +122,7 @@ namespace Tests
                 // the reported line is the last line of a file without a final newline
                 File.WriteAllText(mesh, string.Join("\r\n", Samples.MeshLines(Samples.Rows60[0], bad)), Samples.Sjis);
                 Assert.False(panel.Check(Manager(river)));
-                list.Items.Cast<ListViewItem>().First(i => i.SubItems[0].Text == "NG").Selected = true;
-                typeof(ucFormatCheck).GetMethod("lstReport_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { list, EventArgs.Empty });
+                Open(NgRow());
                 Assert.Equal(bad, editor.SelectedText);
             }
         }

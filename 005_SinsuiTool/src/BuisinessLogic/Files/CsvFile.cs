@@ -164,9 +164,14 @@ namespace SinsuiTool.BuisinessLogic.Files
         /// <returns></returns>
         protected static string[] GetColumns(string line)
         {
-            // Splits on every comma with no quote handling and trims each value, so " BP001 "
+            return GetColumns(line, Delimiter);
+        }
+
+        protected static string[] GetColumns(string line, char delimiter)
+        {
+            // Splits on every delimiter with no quote handling and trims each value, so " BP001 "
             // becomes "BP001". An empty line gives one empty column.
-            return line.Split(Delimiter).Select(col => col.Trim()).ToArray();
+            return line.Split(delimiter).Select(col => col.Trim()).ToArray();
         }
 
         /// <summary>
@@ -178,7 +183,7 @@ namespace SinsuiTool.BuisinessLogic.Files
         /// <returns></returns>
         protected static string GetColumn(string line, int colNo, char delimiter)
         {
-            var cols = line.Split(delimiter).Select(col => col.Trim()).ToArray();
+            var cols = GetColumns(line, delimiter);
             // Null means the column is absent, while an empty string means it is present but
             // blank. Callers treat the two differently.
             if (cols.Length < colNo + 1)
