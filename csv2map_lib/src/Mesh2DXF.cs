@@ -138,7 +138,6 @@ namespace csv2map_lib
             md = mr.ReadMetaData(meshdir);
             // フォルダ毎に出力
             List<string> files = new List<string>();
-            List<MeshReader.BreakPointData> bpds2 = new List<MeshReader.BreakPointData>();
             foreach (MeshReader.FolderDescription fd in md.Folders)
             {
                 if (-1 == ConvertDXF(meshdir + fd.DirName, fd.DirName, fd.Description, speedcolorfilename, depthcontourcolorfilename))

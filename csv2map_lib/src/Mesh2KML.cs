@@ -55,7 +55,6 @@ namespace csv2map_lib
 
             string[] layerNames = { "depth", "speed" };
             ColorReader[] cr = { cr2, cr1 };
-            List<MeshReader.BreakPointData> bpds2 = new List<MeshReader.BreakPointData>();
 
             foreach (MeshReader.FolderDescription fd in md.Folders)
             {
