@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 
-[assembly: CompilationRelaxations(8), RuntimeCompatibility(WrapNonExceptionThrows = true)]
+[assembly: CompilationRelaxations(CompilationRelaxations.NoStringInterning), RuntimeCompatibility(WrapNonExceptionThrows = true)]
 [assembly: AssemblyTitle("")]
 [assembly: AssemblyDescription("")]
 [assembly: AssemblyConfiguration("")]

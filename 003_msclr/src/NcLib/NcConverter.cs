@@ -40,7 +40,7 @@ namespace NcLib
                 e.NcStatus = stat;
                 // Puts the netCDF description first, then the caller's context on an indented
                 // second line.
-                e.NcMessage = string.Format("{0}\r\n\t\t{1}", new string(Module1.nc_strerror(stat)), msg); ;
+                e.NcMessage = string.Format("{0}\r\n\t\t{1}", new string(NativeMethods.nc_strerror(stat)), msg); ;
                 e.File = new string(file);
                 e.Func = new string(func);
                 e.Line = line;
@@ -55,7 +55,7 @@ namespace NcLib
                 NcException e = new NcException();
                 e.Result = NcException.NcCode.NC_ERR;
                 e.NcStatus = stat;
-                e.NcMessage = new string(Module1.nc_strerror(stat));
+                e.NcMessage = new string(NativeMethods.nc_strerror(stat));
                 e.File = new string(file);
                 e.Func = new string(func);
                 e.Line = line;
@@ -67,7 +67,7 @@ namespace NcLib
         {
             if (p != null)
             {
-                Module1.free(p);
+                NativeMethods.free(p);
             }
         }
 
@@ -163,7 +163,7 @@ namespace NcLib
             // The product is computed in int, e.g. 4 bytes by 1000 items is 4000; the result must
             // be released with free.
             int size = typeSize * count;
-            void* p = Module1.malloc((ulong)size);
+            void* p = NativeMethods.malloc((ulong)size);
             if (p == null)
             {
                 throw new NcException(NcException.NcCode.NATIVE_ERR

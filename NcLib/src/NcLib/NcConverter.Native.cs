@@ -13,7 +13,7 @@ namespace NcLib
 			// Allocates 4 bytes per name for one native int id each, in the order of names; a name
 			// missing from ids throws from GetId after the block is freed.
 			var size = 4 * names.Length;
-			var ptr = (int*)Module1.malloc((uint)size);
+			var ptr = (int*)NativeMethods.malloc((uint)size);
 			if (ptr == null) {
 				NcException e = new NcException();
 				e.Result		= NcException.NcCode.NATIVE_ERR;
@@ -32,7 +32,7 @@ namespace NcLib
 			}
 			catch
 			{
-				Module1.free(ptr);
+				NativeMethods.free(ptr);
 				throw;
 			}
 
@@ -45,7 +45,7 @@ namespace NcLib
 			// Each value is cast to uint unchecked, so a negative extent such as -1 becomes
 			// 4294967295.
 			var size = 4 * values.Length;
-			var ptr = (uint*)Module1.malloc((uint)size);
+			var ptr = (uint*)NativeMethods.malloc((uint)size);
 			if (ptr == null) {
 				NcException e = new NcException();
 				e.Result		= NcException.NcCode.NATIVE_ERR;
@@ -68,7 +68,7 @@ namespace NcLib
 		{
 			// An empty array asks malloc for 0 bytes, which may return null and then throws here.
 			var size = values.Length;
-			var ptr = (sbyte*)Module1.malloc((uint)size);
+			var ptr = (sbyte*)NativeMethods.malloc((uint)size);
 			if (ptr == null) {
 				NcException e = new NcException();
 				e.Result		= NcException.NcCode.NATIVE_ERR;
@@ -104,7 +104,7 @@ namespace NcLib
 			int id;
 			var p8 = ToUtf8(path);
 			try {
-				check_err(Module1.nc_open(p8, 0, &id), "Open", path);
+				check_err(NativeMethods.nc_open(p8, 0, &id), "Open", path);
 			}
 			finally {
 				freeif(p8);
@@ -116,7 +116,7 @@ namespace NcLib
 		// close netCDF file (nc_close).
 		public unsafe void Close()
 		{
-			check_err(Module1.nc_close(ncid), "Close", null);
+			check_err(NativeMethods.nc_close(ncid), "Close", null);
 		}
 
 		// inquire attribute type from variable id and name (nc_inq_atttype).
@@ -125,7 +125,7 @@ namespace NcLib
 			int type;
 			var name8 = ToUtf8(name);
 			try {
-				check_err(Module1.nc_inq_atttype(ncid, varid, name8, &type), "InqVarAttType", name);
+				check_err(NativeMethods.nc_inq_atttype(ncid, varid, name8, &type), "InqVarAttType", name);
 			}
 			finally {
 				freeif(name8);
@@ -140,9 +140,9 @@ namespace NcLib
 			sbyte* text = null;
 			var name8 = ToUtf8(name);
 			try {
-				check_err(Module1.nc_inq_attlen(ncid, varid, name8, &len), "GetVarAttString", name);
+				check_err(NativeMethods.nc_inq_attlen(ncid, varid, name8, &len), "GetVarAttString", name);
 				text = (sbyte*)Malloc(1, (int)len + 1);
-				check_err(Module1.nc_get_att_text(ncid, varid, name8, text), "GetVarAttString", name);
+				check_err(NativeMethods.nc_get_att_text(ncid, varid, name8, text), "GetVarAttString", name);
 				return new string(text, 0, (int)len, enc);
 			}
 			finally {

@@ -14,13 +14,13 @@ namespace msclr.interop
 		private unsafe void CleanUp()
 		{
 			// Passes the pointer on even when it is null; no null check is done here.
-			Module1.nj((void*)_ptr);
+			NativeMethods.free(_ptr);
 		}
 
 		// Perform cleanup of unmanaged resources from the finalizer.
 		private unsafe void CleanUpVcl()
 		{
-			Module1.nj((void*)_ptr);
+			NativeMethods.free(_ptr);
 		}
 
 		[HandleProcessCorruptedStateExceptions]

@@ -11,15 +11,15 @@ namespace msclr.interop
 
 		private unsafe void Release()
 		{
-			Module1.jv(_ptr);
+			NativeMethods.free(_ptr);
 		}
 
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual unsafe void Dispose(bool disposing)
 		{
-			// Both branches free the same pointer through Module1.jv.
+			// Both branches free the same pointer through NativeMethods.free.
 			if (disposing)
-				Module1.jv(_ptr);
+				NativeMethods.free(_ptr);
 			else
 				Release();
 		}
@@ -70,7 +70,7 @@ namespace msclr.interop
 /// The C++/CLI module's own functions: the netCDF C library (libnetcdf) and the C runtime's
 /// malloc/free, which NcConverter and the msclr.interop nodes call.
 /// </summary>
-internal static unsafe class Module1
+internal static unsafe class NativeMethods
 {
 	private const string NetCdf = "libnetcdf.so.19";
 
@@ -104,18 +104,6 @@ internal static unsafe class Module1
 	}
 
 	public static void free(void* p)
-	{
-		c_free(p);
-	}
-
-	// frees a native character buffer (NativeBuffer).
-	public static void jv(sbyte* p)
-	{
-		c_free(p);
-	}
-
-	// frees a native buffer (NativeHandle).
-	public static void nj(void* p)
 	{
 		c_free(p);
 	}
