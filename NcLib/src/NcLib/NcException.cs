@@ -30,7 +30,7 @@ namespace NcLib
         /// <summary>
         /// 処理結果のステータスを保持します。
         /// </summary>
-        private Enum nk;
+        private Enum result;
 
         /// <summary>
         /// Holds an NcCode value but is typed as Enum, so callers must cast before comparing.
@@ -39,96 +39,96 @@ namespace NcLib
         {
             get
             {
-                return this.nk;
+                return this.result;
             }
             set
             {
-                this.nk = value;
+                this.result = value;
             }
         }
 
         /// <summary>
         /// NetCDFのステータス情報を保持します。
         /// </summary>
-        private int nl;
+        private int ncStatus;
 
         public int NcStatus
         {
             get
             {
-                return this.nl;
+                return this.ncStatus;
             }
             set
             {
-                this.nl = value;
+                this.ncStatus = value;
             }
         }
 
         /// <summary>
         /// エラーメッセージを保持します。
         /// </summary>
-        private string nm;
+        private string ncMessage;
 
         public string NcMessage
         {
             get
             {
-                return this.nm;
+                return this.ncMessage;
             }
             set
             {
-                this.nm = value;
+                this.ncMessage = value;
             }
         }
 
         /// <summary>
         /// エラーが発生したソースのファイル名を保持します。
         /// </summary>
-        private string nn;
+        private string file;
 
         public string File
         {
             get
             {
-                return this.nn;
+                return this.file;
             }
             set
             {
-                this.nn = value;
+                this.file = value;
             }
         }
 
         /// <summary>
         /// エラーが発生した関数名を保持します。
         /// </summary>
-        private string no;
+        private string func;
 
         public string Func
         {
             get
             {
-                return this.no;
+                return this.func;
             }
             set
             {
-                this.no = value;
+                this.func = value;
             }
         }
 
         /// <summary>
         /// エラーが発生した行番号を保持します。
         /// </summary>
-        private int np;
+        private int line;
 
         public int Line
         {
             get
             {
-                return this.np;
+                return this.line;
             }
             set
             {
-                this.np = value;
+                this.line = value;
             }
         }
 
