@@ -18,7 +18,7 @@ namespace msclr.interop
 		}
 
 		// Perform cleanup of unmanaged resources from the finalizer.
-		private unsafe void CleanUpVcl()
+		private unsafe void Release()
 		{
 			NativeMethods.free(_ptr);
 		}
@@ -32,7 +32,7 @@ namespace msclr.interop
 			}
 			else
 			{
-				CleanUpVcl();
+				Release();
 			}
 		}
 

@@ -23,11 +23,11 @@ namespace msclr
 			// Perform cleanup of unmanaged resources.
 			private void CleanUp()
 			{
-				CleanUpVcl();
+				Release();
 			}
 
-			// Perform cleanup of unmanaged resources, deterministically.
-			private void CleanUpVcl()
+			// Perform cleanup of unmanaged resources, from Dispose or the finalizer.
+			private void Release()
 			{
                 // The pointer is never reset after being freed, so the memory must be released at
                 // most once per instance.
@@ -46,7 +46,7 @@ namespace msclr
 				}
 				else
 				{
-					CleanUpVcl();
+					Release();
 				}
 			}
 

@@ -35,7 +35,7 @@ namespace msclr.interop
 		{
 		}
 
-		private void VCLRCleanUpOld()
+		private void CleanUp()
 		{
 			// Go through the list of objects that the context owns and delete them
 			// The objects in the list are stored in the order they were added to 
@@ -45,7 +45,7 @@ namespace msclr.interop
 				// Entries that are not IDisposable are skipped silently rather than rejected.
 				IDisposable tmp = obj as IDisposable;
 
-				if (!(tmp == null))
+				if (tmp != null)
 					tmp.Dispose();
 			}
 		}
@@ -56,7 +56,7 @@ namespace msclr.interop
 			// on its own finalizer.
 			if (disposing)
 			{
-				VCLRCleanUpOld();
+				CleanUp();
 			}
 		}
 
