@@ -40,7 +40,7 @@ namespace NcLib
                 e.NcStatus = stat;
                 // Puts the netCDF description first, then the caller's context on an indented
                 // second line.
-                e.NcMessage = string.Format("{0}\r\n\t\t{1}", new string(NativeMethods.nc_strerror(stat)), msg); ;
+                e.NcMessage = string.Format("{0}\r\n\t\t{1}", new string(NativeMethods.nc_strerror(stat)), msg);
                 e.File = new string(file);
                 e.Func = new string(func);
                 e.Line = line;
@@ -73,7 +73,7 @@ namespace NcLib
 
         private int GetId(string name, Dictionary<string, int> ids)
         {
-            if (ids.ContainsKey(name) == true)
+            if (ids.ContainsKey(name))
             {
                 return ids[name];
             }
@@ -93,8 +93,7 @@ namespace NcLib
         {
             // Appends a terminator before encoding so native calls receive a null-terminated UTF-8
             // buffer.
-            string val = value + "\0";
-            byte[] bytes = NcConverter.enc.GetBytes(val.ToCharArray());
+            byte[] bytes = enc.GetBytes(value + "\0");
             return ToUnmanagedCharArray(bytes);
         }
 
