@@ -9,7 +9,7 @@ namespace NetCdfLib.Entity
 	{		
 		public const string GroupName = "variables";
 
-		private CdlTypedValue fac;
+		private CdlTypedValue factor;
 
 		
 		public int Id { get; set; }
@@ -40,14 +40,14 @@ namespace NetCdfLib.Entity
 		{
 			get
 			{
-				return this.fac;
+				return this.factor;
 			}
 			set
 			{
-				this.fac = value;
+				this.factor = value;
 				// The reverse keeps the factor's type; a factor of 0.01 gives 100. A zero factor
 				// gives infinity, and a null value throws.
-				this.ReverseFactor = new CdlTypedValue( this.fac.Type, 1.0 / value.Value );
+				this.ReverseFactor = new CdlTypedValue( this.factor.Type, 1.0 / value.Value );
 			}
 		}
 		
@@ -189,8 +189,7 @@ namespace NetCdfLib.Entity
 			{
 				return;
 			}
-			var d = (double)value.Value;
-			var s = this.GetTypedValue( d, type );
+			var s = this.GetTypedValue( value.Value, type );
 			this.WriteAttribute( writer, attributeName, s );
 		}
 
