@@ -15,7 +15,7 @@ namespace Tests
             File.WriteAllText(cdlPath, TestUtil.SmallCdl);
             var ncPath = Path.Combine(dir, "out.nc");
 
-            Assert.Equal(0, NetCdfUtility_.Cdl2Nc(ncPath, cdlPath));
+            Assert.Equal(0, NetCdfUtility.Cdl2Nc(ncPath, cdlPath));
 
             Assert.Contains("netCDF-4", TestUtil.Run("ncdump", $"-k \"{ncPath}\""));
             var hs = TestUtil.Run("ncdump", $"-hs \"{ncPath}\"");
@@ -31,7 +31,7 @@ namespace Tests
             var ncPath = TestUtil.Ncgen(dir, "small", TestUtil.SmallCdl);
             var cdlPath = Path.Combine(dir, "sub", "back.cdl");
 
-            Assert.Equal(0, NetCdfUtility_.Nc2Cdl(ncPath, cdlPath));
+            Assert.Equal(0, NetCdfUtility.Nc2Cdl(ncPath, cdlPath));
 
             var text = File.ReadAllText(cdlPath);
             Assert.Contains("x = 3 ;", text);
@@ -39,7 +39,7 @@ namespace Tests
             Assert.Contains("v = 10, 20, 30 ;", text);
             // a bare output name is written in the working folder
             var bare = "back_" + System.Guid.NewGuid().ToString("N") + ".cdl";
-            Assert.Equal(0, NetCdfUtility_.Nc2Cdl(ncPath, bare));
+            Assert.Equal(0, NetCdfUtility.Nc2Cdl(ncPath, bare));
             Assert.Contains("v = 10, 20, 30 ;", File.ReadAllText(bare));
         }
 
@@ -51,7 +51,7 @@ namespace Tests
             Directory.CreateDirectory(dir);
             var ncPath = TestUtil.Ncgen(dir, "small", TestUtil.SmallCdl);
 
-            var cdl = NetCdfUtility_.GetNetCdfHeader(ncPath);
+            var cdl = NetCdfUtility.GetNetCdfHeader(ncPath);
 
             var dim = Assert.Single(cdl.Dimensions);
             Assert.Equal("x", dim.Name);
@@ -73,9 +73,9 @@ namespace Tests
             var badCdl = Path.Combine(dir, "bad.cdl");
             File.WriteAllText(badCdl, "netcdf bad { this is not cdl }");
 
-            Assert.NotEqual(0, NetCdfUtility_.Cdl2Nc(Path.Combine(dir, "o.nc"), badCdl));
-            Assert.NotEqual(0, NetCdfUtility_.Nc2Cdl(missing, Path.Combine(dir, "o.cdl")));
-            Assert.Null(NetCdfUtility_.GetNetCdfHeader(missing));
+            Assert.NotEqual(0, NetCdfUtility.Cdl2Nc(Path.Combine(dir, "o.nc"), badCdl));
+            Assert.NotEqual(0, NetCdfUtility.Nc2Cdl(missing, Path.Combine(dir, "o.cdl")));
+            Assert.Null(NetCdfUtility.GetNetCdfHeader(missing));
             Assert.False(File.Exists(missing + ".NcML"));
         }
     }

@@ -14,7 +14,7 @@ namespace csv2map_lib
     /// A river folder (METADATA.CSV) gives BPnnn\BPnnn.NC for each breakpoint folder it lists and
     /// MAXALL\MAXALL.NC, MAXALL_TIME.NC; a breakpoint folder or a MAXALL folder gives its own files.
     /// The CDL text is written into the CDL folder from the templates in data.resx, then made into
-    /// netCDF with ncgen and nccopy (NetCdfUtility_.Cdl2Nc). The layout is the one that
+    /// netCDF with ncgen and nccopy (NetCdfUtility.Cdl2Nc). The layout is the one that
     /// NetCDF2Mesh reads back.
     /// </summary>
     public class Mesh2netCDF
@@ -240,7 +240,7 @@ namespace csv2map_lib
         private void writeNc(string cdl, string cdlPath, string ncPath)
         {
             File.WriteAllText(cdlPath, cdl, Encoding.GetEncoding(932));
-            if (NetCdfUtility_.Cdl2Nc(ncPath, cdlPath) != 0)
+            if (NetCdfUtility.Cdl2Nc(ncPath, cdlPath) != 0)
             {
                 throw new IOException("NetCDFファイルを作成できません。[" + ncPath + "]");
             }

@@ -15,7 +15,7 @@ namespace NetCdfLib
 	/// Static helpers that shell out to nccopy, ncdump and ncgen, which must be on the PATH;
 	/// failures are reported through LogWriter and a nonzero return.
 	/// </summary>
-	public class NetCdfUtility_
+	public class NetCdfUtility
 	{
 		/// <summary>
 		/// Replaceable sink for every diagnostic, including tool stderr; defaults to the console.
