@@ -50,7 +50,7 @@ namespace SinsuiTool.BuisinessLogic
 				}
 
 				SetWestMesh(target, m);
-				SetEashMesh(target, m);
+				SetEastMesh(target, m);
 				SetSouthMesh(target, m);
 				SetNorthMesh(target, m);
 			}
@@ -79,7 +79,7 @@ namespace SinsuiTool.BuisinessLogic
 			candidateAdjacent.EastMesh = target;
 		}
 
-		private static void SetEashMesh(ContourMeshEntity target, ContourMeshEntity candidateAdjacent)
+		private static void SetEastMesh(ContourMeshEntity target, ContourMeshEntity candidateAdjacent)
 		{
 			if(target.EastMesh != null)
 			{

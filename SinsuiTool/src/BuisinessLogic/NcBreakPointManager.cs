@@ -144,8 +144,7 @@ namespace SinsuiTool.BuisinessLogic
 
         private string GetBpName()
         {
-            var folderName = Path.GetFileName(FolderPath);
-            return folderName;
+            return Path.GetFileName(FolderPath);
         }
     }
 }

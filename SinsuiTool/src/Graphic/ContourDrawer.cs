@@ -40,7 +40,7 @@ namespace SinsuiTool.Graphic
                 // datas must be a List<ContourGroupEntity>, as this constructor passes it in.
                 foreach (ContourGroupEntity contourGroup in (List<ContourGroupEntity>)datas)
                 {
-                    double contourValue = (double)contourGroup.GroupValue;
+                    double contourValue = contourGroup.GroupValue;
 
                     // Takes the last legend whose threshold is at or below the value, so legends
                     // must be sorted ascending. A value equal to a threshold takes that band, for
